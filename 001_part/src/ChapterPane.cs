@@ -1,0 +1,46 @@
+using UnityEngine;
+
+/// <summary>
+/// Chapter list; displays are matched to chapter data by index, so chapterDisplays needs at least
+/// as many entries as there are chapters.
+/// </summary>
+public class ChapterPane : Pane
+{
+	public string paneTitle;
+	public ChapterDataManager chapterDatas;
+
+	public HorizontalScrollList scrollList;
+	
+	public ChapterDisplay[] chapterDisplays;
+	
+	public override void Init()
+	{
+		scrollList.Init();
+		chapterDatas = DataManager.Instance.chapterDataManager;
+		
+		for (int i=0; i<chapterDatas.Count; i++)
+		{
+			chapterDisplays[i].Init(this, chapterDatas[i], scrollList);
+		}
+		
+		base.Init();
+	}
+
+	public override void Refresh()
+	{
+		for (int i=0; i<chapterDatas.Count; i++)
+		{
+			chapterDisplays[i].Refresh();
+		}
+	}
+	
+	public void ChooseChapter(ChapterData chapterData)
+	{
+		MenuControl.instance.ChapterPicked(chapterData);
+	}
+	
+	public void BackAction()
+	{
+		Back();
+	}
+}

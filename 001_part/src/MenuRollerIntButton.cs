@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class MenuRollerIntButton : RollerIntButton
+{
+	private bool isValidInput;
+
+	public override void OnTouchDown()
+	{
+		isValidInput = MenuControl.inputEnabled;
+		if (isValidInput)
+		{
+			base.OnTouchDown();
+
+		}
+	}
+
+	public override void OnTouchDrag()
+	{
+		if (isValidInput)
+		{
+			base.OnTouchDrag();
+		}
+	}
+
+	public override void OnTouchUp()
+	{
+		if (isValidInput)
+		{
+			base.OnTouchUp();
+		}
+	}
+}
