@@ -538,14 +538,14 @@ public class CarDetailsPane : Pane
 			{
 				MoveUIOut();
 				
-				carShowcase.ToggleShowcaseMode(enable: true, delay: 0.5f, newCar: newCar);
+				carShowcase.ToggleShowcaseMode(enable: true, time: 0.5f, newCarSpin: newCar);
 				isInShowcaseMode = true;
 			}
 			else
 			{
 				MoveUIIn();
 				
-				carShowcase.ToggleShowcaseMode(enable: false, delay: 0.5f, newCar: newCar);
+				carShowcase.ToggleShowcaseMode(enable: false, time: 0.5f, newCarSpin: newCar);
 				isInShowcaseMode = false;
 				
 				if (newCarLabel.IsActive())

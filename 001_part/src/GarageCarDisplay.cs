@@ -69,8 +69,8 @@ public class GarageCarDisplay : ScrollListItem
 			{
 				canBeChosen = false;
 				lockOverlay.label.text = "Upgrading";
-				lockOverlay.Countdown(data.RepairDelay);
-				this.Invoke(new MonoBehExtensions.Task(CountdownFinished), data.RepairDelay);
+				lockOverlay.Countdown(data.LongestUpgradeDelay);
+				this.Invoke(new MonoBehExtensions.Task(CountdownFinished), data.LongestUpgradeDelay);
 				SetStatus(CarReadyStatus.NotReady);
 			}
 			else

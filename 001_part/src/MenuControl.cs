@@ -29,6 +29,7 @@ public class MenuControl : MonoBehaviour, IEscapeBackable
     public ShopPane shopPane;
     public OptionsPane optionsPane;
     public AchievementsPane achievPane;
+    public GaragePane garagePane;
     public Dictionary<PaneType, Pane> panes;
     #endregion
 
@@ -77,6 +78,7 @@ public class MenuControl : MonoBehaviour, IEscapeBackable
             {PaneType.Shop, shopPane},
             {PaneType.Options, optionsPane},
             {PaneType.Achievements, achievPane},
+            {PaneType.Garage, garagePane},
         };
 
         foreach (KeyValuePair<PaneType, Pane> pair in panes)
@@ -107,7 +109,7 @@ public class MenuControl : MonoBehaviour, IEscapeBackable
         if (RaceData.IsCurrentFinished() && !RaceData.IsDebug())
         {
             StartFromRaceResults();
-            TBE.Rater.Standard.StandardRater.Instance.Show("show_apprater_1");
+            StandardRater.Instance.Show("show_apprater_1");
         }
 
         ShowTopPane();

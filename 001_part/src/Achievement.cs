@@ -1,0 +1,34 @@
+/// <summary>
+/// A goal counted by one counter (trophies reached or races without damage) with a reward that is
+/// claimed once it is completed.
+/// </summary>
+public class Achievement
+{
+	public enum Kind
+	{
+		Trophies,
+		NoDamageRaces
+	}
+
+	public readonly AchievementID id;
+	public readonly Kind kind;
+	public readonly string displayName;
+	public readonly int target;
+	public readonly Reward reward;
+	public int progress;
+	public bool claimed;
+
+	public Achievement(AchievementID id, Kind kind, string displayName, int target, Reward reward)
+	{
+		this.id = id;
+		this.kind = kind;
+		this.displayName = displayName;
+		this.target = target;
+		this.reward = reward;
+	}
+
+	public bool IsCompleted
+	{
+		get { return progress >= target; }
+	}
+}

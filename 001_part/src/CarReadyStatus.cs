@@ -1,0 +1,10 @@
+/// <summary>
+/// A garage car's status light.
+/// </summary>
+public enum CarReadyStatus
+{
+	Ready,
+	NotReady,
+	Error,
+	Locked
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// The stats that the car details pane shows as bars.
+/// </summary>
+public enum CarStatType
+{
+	HitPoints,
+	Acceleration,
+	MaxSpeed,
+	NitroSpeed,
+	NitroAmount
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// The trophy a goal step awards.
+/// </summary>
+public enum GoalTrophy
+{
+	Bronze,
+	Silver,
+	Gold
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Colours of the long menu buttons (SpriteManager.GetLongButton).
+/// </summary>
+public enum MenuButtonColor
+{
+	Green,
+	Orange
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+/// <summary>
+/// One item of the shop: shows its price; its buy button (a RollerIntButton below it) reports here.
+/// </summary>
+public class ShopDisplay : MonoBehaviour, IIntButtonReceiver
+{
+	public StoreItemID type;
+	public TextMesh priceDisplay;
+
+	private void Awake()
+	{
+		foreach (RollerIntButton button in GetComponentsInChildren<RollerIntButton>(true))
+		{
+			button.receiver = this;
+		}
+	}
+
+	public void SetPrice(string price)
+	{
+		priceDisplay.text = price;
+	}
+
+	public void ButtonPressed(int id)
+	{
+		MenuControl.instance.shopPane.ItemClicked(type);
+	}
+}

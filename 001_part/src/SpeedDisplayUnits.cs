@@ -1,0 +1,8 @@
+/// <summary>
+/// Units of the speedometer.
+/// </summary>
+public enum SpeedDisplayUnits
+{
+	KPH,
+	MPH
+}

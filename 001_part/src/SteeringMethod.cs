@@ -1,0 +1,8 @@
+/// <summary>
+/// How the car is steered.
+/// </summary>
+public enum SteeringMethod
+{
+	Tilt,
+	Buttons
+}

@@ -1,0 +1,149 @@
+// Stand-in for the Unity engine: components, behaviours and the transform hierarchy.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Component : Object
+	{
+		internal GameObject go;
+
+		public GameObject gameObject
+		{
+			get { return go; }
+		}
+
+		public Transform transform
+		{
+			get { return go.transform; }
+		}
+
+		public override string name
+		{
+			get { return go.name; }
+			set { go.name = value; }
+		}
+
+		public Renderer renderer
+		{
+			get { return go.GetComponent<Renderer>(); }
+		}
+
+		public Component GetComponent(Type type)
+		{
+			return go.GetComponent(type);
+		}
+
+		public T GetComponent<T>()
+		{
+			return go.GetComponent<T>();
+		}
+
+		public T GetComponentInChildren<T>()
+		{
+			return go.GetComponentInChildren<T>();
+		}
+
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+		{
+			return go.GetComponentsInChildren<T>(includeInactive);
+		}
+
+		public void SendMessage(string methodName, object value = null)
+		{
+			go.SendMessage(methodName, value);
+		}
+	}
+
+	public class Behaviour : Component
+	{
+		private bool isEnabled = true;
+
+		public bool enabled
+		{
+			get { return isEnabled; }
+			set
+			{
+				if (isEnabled != value)
+				{
+					isEnabled = value;
+					if (this is MonoBehaviour mb)
+						Engine.Refresh(mb);
+				}
+			}
+		}
+	}
+
+	public enum Space
+	{
+		World,
+		Self
+	}
+
+	public class Transform : Component, IEnumerable
+	{
+		private Transform parentTransform;
+		internal readonly List<Transform> children = new List<Transform>();
+
+		public Vector3 localPosition;
+		public Vector3 localScale = Vector3.one;
+		public Vector3 localEulerAngles;
+
+		/// <summary>
+		/// A new parent keeps the local values; activity follows the new parent.
+		/// </summary>
+		public Transform parent
+		{
+			get { return parentTransform; }
+			set
+			{
+				if (parentTransform != null)
+					parentTransform.children.Remove(this);
+				parentTransform = value;
+				if (value != null)
+					value.children.Add(this);
+				Engine.ActivityChanged(gameObject);
+			}
+		}
+
+		public Transform root
+		{
+			get { return parentTransform == null ? this : parentTransform.root; }
+		}
+
+		/// <summary>
+		/// World position: the parents' positions added up (no rotation or scale applied).
+		/// </summary>
+		public Vector3 position
+		{
+			get { return parentTransform == null ? localPosition : parentTransform.position + localPosition; }
+			set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
+		}
+
+		public int childCount
+		{
+			get { return children.Count; }
+		}
+
+		public Transform GetChild(int index)
+		{
+			return children[index];
+		}
+
+		public IEnumerator GetEnumerator()
+		{
+			return children.ToArray().GetEnumerator();
+		}
+
+		public void Rotate(float x, float y, float z)
+		{
+			localEulerAngles += new Vector3(x, y, z);
+		}
+
+		public void Rotate(Vector3 eulerAngles, Space relativeTo = Space.Self)
+		{
+			localEulerAngles += eulerAngles;
+		}
+	}
+}
