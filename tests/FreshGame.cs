@@ -1,0 +1,112 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Runtime.Loader;
+
+/// <summary>
+/// A fresh game in this process, driven through the Player's Host. The game keeps static state
+/// (Global.Init runs once, static instances), so the Player, the game and the engine stand-in are
+/// loaded anew in a load context of their own for each game: every game starts as a new process would.
+/// Its types are reached by name (Static, SetStatic) and its objects through dynamic.
+/// </summary>
+public sealed class FreshGame
+{
+	sealed class Context : AssemblyLoadContext
+	{
+		protected override Assembly Load(AssemblyName name)
+		{
+			string path = Path.Combine(AppContext.BaseDirectory, name.Name + ".dll");
+			bool own = name.Name == "Player" || name.Name == "Game" || name.Name == "UnityEngine";
+			return own ? LoadFromAssemblyPath(path) : null;
+		}
+	}
+
+	readonly Assembly[] assemblies;
+
+	/// <summary>
+	/// Starts the game (the Loader scene) with these preference and cloud files.
+	/// </summary>
+	public FreshGame(string prefsPath, string cloudPath)
+	{
+		Context context = new Context();
+		Assembly player = context.LoadFromAssemblyName(new AssemblyName("Player"));
+		assemblies = new Assembly[]
+		{
+			player, context.LoadFromAssemblyName(new AssemblyName("Game")), context.LoadFromAssemblyName(new AssemblyName("UnityEngine"))
+		};
+		Host("Start", prefsPath, cloudPath);
+	}
+
+	public void Step(float seconds)
+	{
+		Host("Step", seconds);
+	}
+
+	public void Tap(string name)
+	{
+		Host("Tap", name, 1);
+	}
+
+	public void Back()
+	{
+		Host("Back");
+	}
+
+	public string Screen()
+	{
+		return (string)Host("Screen");
+	}
+
+	public void Quit()
+	{
+		Host("Quit");
+	}
+
+	/// <summary>
+	/// A static field or property of a type of the game, the Player or the engine (by full name).
+	/// </summary>
+	public dynamic Static(string type, string member)
+	{
+		Type t = Type(type);
+		FieldInfo field = t.GetField(member);
+		return field != null ? field.GetValue(null) : t.GetProperty(member).GetValue(null);
+	}
+
+	public void SetStatic(string type, string property, object value)
+	{
+		Type(type).GetProperty(property).SetValue(null, value);
+	}
+
+	/// <summary>
+	/// The exceptions thrown by the game's callbacks so far.
+	/// </summary>
+	public int ExceptionCount
+	{
+		get { return Static("UnityEngine.Engine", "Exceptions").Count; }
+	}
+
+	Type Type(string name)
+	{
+		foreach (Assembly a in assemblies)
+		{
+			Type t = a.GetType(name);
+			if (t != null)
+				return t;
+		}
+		throw new ArgumentException("no type " + name);
+	}
+
+	object Host(string method, params object[] args)
+	{
+		try
+		{
+			return Type("Host").GetMethod(method).Invoke(null, args);
+		}
+		catch (TargetInvocationException e)
+		{
+			ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+			throw;
+		}
+	}
+}

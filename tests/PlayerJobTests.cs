@@ -1,0 +1,109 @@
+using System;
+using System.IO;
+using Xunit;
+
+/// <summary>
+/// The jobs that live in the start: each played through the Player's Host as a person would, on a
+/// fresh game with its own preference and cloud files.
+/// </summary>
+public class PlayerJobTests : IDisposable
+{
+	const float loaderTime = 8;		// the Loader waits out the entry ad (none is ever ready), then fades
+
+	readonly string dir = Directory.CreateTempSubdirectory("player-test-").FullName;
+
+	public void Dispose()
+	{
+		Directory.Delete(dir, true);
+	}
+
+	FreshGame Start(bool waitForMenu = true)
+	{
+		FreshGame game = new FreshGame(Path.Combine(dir, "test.prefs"), Path.Combine(dir, "test.cloud"));
+		if (waitForMenu)
+			game.Step(loaderTime);
+		return game;
+	}
+
+	[Fact]
+	public void StartUpCountsTheSessionAndLeavesTheLoaderForTheMenu()
+	{
+		FreshGame game = Start();
+
+		Assert.Equal(1, game.Static("SessionInfo", "Session"));
+		Assert.Equal("Menu", game.Static("UnityEngine.Application", "loadedLevelName"));
+		Assert.False(game.Static("Loader", "IsVisible"));
+		string screen = game.Screen();
+		Assert.Contains("MenuControl/mainPane/title: Main menu", screen);
+		Assert.DoesNotContain("Loader", screen);
+		Assert.Equal(0, game.ExceptionCount);
+		game.Quit();
+
+		Assert.Equal(2, Start(false).Static("SessionInfo", "Session"));
+	}
+
+	[Fact]
+	public void OptionsToggledAreSavedAndLoadedOnTheNextStart()
+	{
+		FreshGame game = Start();
+		game.Tap("SettingsAction");
+		game.Step(1);
+		Assert.Contains("chosenCameraModeDisplay: Normal", game.Screen());
+		Assert.Contains("chosenSpeedUnitsDisplay: KMH", game.Screen());
+
+		game.Tap("ChangeCameraAction");
+		game.Tap("ChangeUnitAction");
+		game.Tap("ChangeSteeringAction");
+		Assert.Contains("chosenCameraModeDisplay: Immersive", game.Screen());
+		game.Quit();
+
+		FreshGame next = Start();
+		next.Tap("SettingsAction");
+		next.Step(1);
+		string screen = next.Screen();
+		Assert.Contains("chosenCameraModeDisplay: Immersive", screen);
+		Assert.Contains("chosenSpeedUnitsDisplay: MPH", screen);
+		Assert.Contains("chosenSteeringMethodDisplay: Buttons", screen);	// this host cannot tilt
+		Assert.Equal(0, next.ExceptionCount);
+	}
+
+	[Fact]
+	public void MusicFollowsTheVolumeAndFadesOnRace()
+	{
+		FreshGame game = Start();
+		dynamic source = game.Static("MenuControl", "instance").musicController.source;
+		Assert.True(source.isPlaying);
+		Assert.Equal(0.75f, (float)source.volume, 3);
+
+		game.SetStatic("Options", "MusicVolume", 0.5f);
+		Assert.Equal(0.5f, (float)source.volume, 3);
+
+		// Single player, the first chapter, mode and map, then race with the car.
+		foreach (string button in new[] { "ShowSingleAction", "ClickedAction", "ClickedAction", "ClickedAction" })
+		{
+			game.Tap(button);
+			game.Step(1);
+		}
+		game.Tap("PlayAction");
+		Assert.True(source.volume < 0.5f);
+		game.Step(1);
+		Assert.Equal("Race", game.Static("UnityEngine.Application", "loadedLevelName"));
+		Assert.Equal(0, game.ExceptionCount);
+	}
+
+	[Fact]
+	public void BackOnTheMainPaneOpensTheExitWindow()
+	{
+		FreshGame game = Start();
+		Assert.DoesNotContain("Quit the game?", game.Screen());
+
+		game.Back();
+		Assert.Contains("MenuControl/exitWindow/label: Quit the game?", game.Screen());
+		game.Back();
+		Assert.DoesNotContain("Quit the game?", game.Screen());
+
+		game.Back();
+		game.Tap("QuitAction");
+		Assert.True(game.Static("UnityEngine.Engine", "QuitRequested"));
+	}
+}
