@@ -43,9 +43,19 @@ public sealed class FreshGame
 		Host("Step", seconds);
 	}
 
-	public void Tap(string name)
+	public void Tap(string name, int n = 1)
 	{
-		Host("Tap", name, 1);
+		Host("Tap", name, n);
+	}
+
+	public void Drag(string name, float dx, float dy)
+	{
+		Host("Drag", name, dx, dy);
+	}
+
+	public void Release()
+	{
+		Host("Release");
 	}
 
 	public void Back()
@@ -76,6 +86,31 @@ public sealed class FreshGame
 	public void SetStatic(string type, string property, object value)
 	{
 		Type(type).GetProperty(property).SetValue(null, value);
+	}
+
+	/// <summary>
+	/// Calls a public static method of a type of the game (the overload with that many arguments).
+	/// </summary>
+	public dynamic Call(string type, string method, params object[] args)
+	{
+		MethodInfo m = Array.Find(Type(type).GetMethods(), x => x.Name == method && x.GetParameters().Length == args.Length);
+		try
+		{
+			return m.Invoke(null, args);
+		}
+		catch (TargetInvocationException e)
+		{
+			ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+			throw;
+		}
+	}
+
+	/// <summary>
+	/// A new object of a type of the game.
+	/// </summary>
+	public dynamic New(string type, params object[] args)
+	{
+		return Activator.CreateInstance(Type(type), args);
 	}
 
 	/// <summary>
