@@ -48,7 +48,13 @@ public static class Scenes
 		Engine.RegisterScene("Menu", Menu);
 		Engine.RegisterScene("Race", Race);
 
-		Prefab<GameModeDisplay>("Prefabs/ModeDisplay", d => menu.Add<ButtonShineAnimation>(d.transform, "shine", s => s.enabled = false));
+		Prefab<GameModeDisplay>("Prefabs/ModeDisplay", d =>
+		{
+			menu.Add<ButtonShineAnimation>(d.transform, "shine", s => s.enabled = false);
+			d.modeNameDisplay = Text(d.transform, "modeNameDisplay", "");
+			d.priceGroup = SceneFiller.Child("priceGroup", d.transform);		// the price shows only while locked
+			d.priceDisplay = Text(d.priceGroup.transform, "priceDisplay", "");
+		});
 		Prefab<LevelLockOverlay>("Prefabs/ModeLock");
 		Prefab<CompletionLockOverlay>("Prefabs/ModeCompletionLock");
 		Prefab<MapDisplay>("Prefabs/MapDisplay");
@@ -67,7 +73,11 @@ public static class Scenes
 			p.vipGroup = Text(p.transform, "vipGroup", "Not enough VIP").gameObject;
 		});
 		Prefab<RaterPopup>("Prefabs/Popups/PopupRater");
-		Prefab<SFXManager>("Prefabs/SFXManager");
+		Prefab<SFXManager>("Prefabs/SFXManager", s =>
+		{
+			s.buttonSound = Sound(s.transform, "buttonSound");
+			s.bonusSound = Sound(s.transform, "bonusSound");
+		});
 		Engine.RegisterPrefab("Prefabs/Tutorial", () => race.Add<TutorialWindow>(null, "Tutorial",
 			w =>
 			{
@@ -123,8 +133,12 @@ public static class Scenes
 		control.carDetailsPane.carShowcase.cam.gameObject.AddComponent<Animator>();
 		control.carDetailsPane.carShowcase.cam.gameObject.AddComponent<MenuCarShowcaseCameraCallback>();
 		control.resultsPane.goalTiers.gameObject.SetActive(false);
+		Text(control.resultsPane.congratsObject.transform, "label", "Congratulations!");
+		control.resultsPane.variableLabel.text = "Time";
 		ScrollArea(control.achievPane.scrollList);
 		ScrollArea(control.mapRewardsPane.scrollList);
+		foreach (HorizontalScrollList list in new[] { control.chapterPane.scrollList, control.gameModePane.scrollList, control.mapPane.scrollList, control.garagePane.scrollList })
+			list.elementLength = 3;		// a display is 3 units wide; the screen is 2 * Device.UIRange
 
 		// Every pane with its type, the bottom bar (not over the options) and, but for the main
 		// pane, a top bar with the title and the back button; all hidden until shown.
@@ -146,6 +160,7 @@ public static class Scenes
 		{
 			d.button = SceneFiller.Child("button", d.transform);
 			menu.Button(main, "SpecialPackAction", d.button.transform);
+			Text(d.button.transform, "label", "Special pack");
 		});
 		menu.Button(main, "ShowAchievsAction", main.transform, typeof(AchievementsButton));
 	}
@@ -160,8 +175,18 @@ public static class Scenes
 		pane.sideArrows = SceneFiller.Child("sideArrows", t);
 		pane.prevCarButton = menu.Button(pane, "CycleCarPrevAction", pane.sideArrows.transform).gameObject;
 		pane.nextCarButton = menu.Button(pane, "CycleCarNextAction", pane.sideArrows.transform).gameObject;
+		// Each lock's text lies on it, so hiding a lock hides its text.
+		pane.lockDisplay = menu.Add<CarDetailsLock>(t, "lockDisplay", l =>
+		{
+			l.timeLock = SceneFiller.Child("timeLock", l.transform);
+			l.timeDisplay = Text(l.timeLock.transform, "timeDisplay", "");
+			l.levelLock = SceneFiller.Child("levelLock", l.transform);
+			l.levelDisplay = Text(l.levelLock.transform, "levelDisplay", "");
+		});
 		pane.specialOffer = SceneFiller.Child("specialOffer", t);
 		menu.Button(pane, "BuyPromoAction", pane.specialOffer.transform);
+		pane.specialOfferVipDisplay = Text(pane.specialOffer.transform, "specialOfferVipDisplay", "");
+		pane.specialOfferGoldDisplay = Text(pane.specialOffer.transform, "specialOfferGoldDisplay", "");
 		pane.insufficientPowerWindow = menu.Add<Window>(t, "insufficientPowerWindow", w =>
 		{
 			pane.insufficientPowerCurrent = Text(w.transform, "insufficientPowerCurrent", "");
@@ -235,6 +260,7 @@ public static class Scenes
 		ui.raceFinishedOverlay.gameObject.SetActive(false);
 		ui.gameStatus.wrongWayDisplay.gameObject.SetActive(false);
 		ui.gameStatus.resetButton.SetActive(false);
+		game.swipeControl.transform.parent = ui.controlButtons.transform;		// the controls hide while paused
 	}
 
 	/// <summary>
@@ -243,6 +269,13 @@ public static class Scenes
 	static void ScrollArea(Roller list)
 	{
 		menu.Add<RollerButton>(list.transform, "scrollArea", b => b.roller = list);
+	}
+
+	static AudioSource Sound(Transform parent, string name)
+	{
+		AudioSource source = SceneFiller.Child(name, parent).AddComponent<AudioSource>();
+		source.clip = AudioClip.Create(name, 44100, 1, 44100, false);
+		return source;
 	}
 
 	static TextMesh Text(Transform parent, string name, string text)

@@ -13,7 +13,7 @@ public class CloudDataManager : MonoBehaviour
 		CreationHelper.SpawnScriptInstance<CloudDataManager>(PersistentAnchor.Get());
 	}
 
-	void Start()
+	void Awake()
 	{
 		if (SessionInfo.Session == 1)
 			Global.LoadCloudSave(CloudStorage.Load(cloudKey));

@@ -12,9 +12,7 @@ public class SwipeControl : MultiTouchable
 
 	private void Awake()
 	{
-		// The integer division of 1 by Screen.height yields 0 for any height above 1, so
-		// coordFactor is 0 here.
-		coordFactor = 1 / Screen.height;
+		coordFactor = 1f / Screen.height;
 	}
 
 	private void Start() 
@@ -36,13 +34,13 @@ public class SwipeControl : MultiTouchable
 	{
 		if (!brake && !nitro)
 		{
-			var yDiff = (position.y - initCoord)/ coordFactor;
+			var yDiff = (position.y - initCoord) * coordFactor;
 
 			if (yDiff > treshold)
 			{
 				brake = true;
 			}
-			else if (yDiff < treshold)
+			else if (yDiff < -treshold)
 			{
 				nitro = true;
 			}
