@@ -6,22 +6,8 @@ using Xunit;
 /// Cars: the garage and the car details jobs tapped as a person would, and the rules they rest on
 /// (power from levels, repair price and time, timers ending, auto-unlock by level).
 /// </summary>
-public class CarTests : IDisposable
+public class CarTests : GameTest
 {
-	readonly string dir = Directory.CreateTempSubdirectory("car-test-").FullName;
-
-	public void Dispose()
-	{
-		Directory.Delete(dir, true);
-	}
-
-	FreshGame Start()
-	{
-		FreshGame game = new FreshGame(Path.Combine(dir, "test.prefs"), Path.Combine(dir, "test.cloud"));
-		game.Step(8);
-		return game;
-	}
-
 	static dynamic Car(FreshGame game, int index)
 	{
 		return game.Static("DataManager", "Instance").carDataManager[index];
@@ -47,8 +33,7 @@ public class CarTests : IDisposable
 	/// </summary>
 	static void OpenCar(FreshGame game, int n = 1)
 	{
-		game.Tap("ShowGarageAction");
-		game.Step(2);
+		Go(game, "ShowGarageAction");
 		game.Tap("PressedAction", n);
 		game.Step(2);
 	}

@@ -7,29 +7,8 @@ using Xunit;
 /// The career and the player's progress through the Player's Host: chapters to maps, mode and map
 /// unlocks, the cooldown skip, level-ups and the cloud save; then the rules they rest on.
 /// </summary>
-public class CareerTests : IDisposable
+public class CareerTests : GameTest
 {
-	readonly string dir = Directory.CreateTempSubdirectory("career-test-").FullName;
-
-	public void Dispose()
-	{
-		Directory.Delete(dir, true);
-	}
-
-	FreshGame Start(string prefs = "test.prefs")
-	{
-		FreshGame game = new FreshGame(Path.Combine(dir, prefs), Path.Combine(dir, "test.cloud"));
-		game.Step(8);
-		return game;
-	}
-
-	// A tap, then the pane transition.
-	static void Go(FreshGame game, string button, int n = 1)
-	{
-		game.Tap(button, n);
-		game.Step(2);
-	}
-
 	static dynamic Chapters(FreshGame game)
 	{
 		return game.Static("DataManager", "Instance").chapterDataManager;
@@ -98,7 +77,8 @@ public class CareerTests : IDisposable
 		Assert.DoesNotContain("levelDisplay: 2", modes);
 		Assert.Contains("ModeLock(Clone)/levelDisplay: 4", modes);		// Elimination stays locked
 
-		Go(game, "ClickedAction", 2);
+		game.Tap("ClickedAction", 2);
+		game.Step(2);
 		Assert.Contains("nameDisplay: Canyon Run", game.Screen());
 		Assert.False(duel.isNew);
 		Assert.Equal(0, game.ExceptionCount);

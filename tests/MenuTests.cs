@@ -8,31 +8,8 @@ using Xunit;
 /// The menu's jobs (panes, shop, insufficient funds, achievements, promo packs, popups) played
 /// through the Player's Host, then the rules they rest on.
 /// </summary>
-public class MenuTests : IDisposable
+public class MenuTests : GameTest
 {
-	readonly string dir = Directory.CreateTempSubdirectory("menu-test-").FullName;
-
-	public void Dispose()
-	{
-		Directory.Delete(dir, true);
-	}
-
-	FreshGame Start()
-	{
-		FreshGame game = new FreshGame(Path.Combine(dir, "test.prefs"), Path.Combine(dir, "test.cloud"));
-		game.Step(8);
-		return game;
-	}
-
-	static void Go(FreshGame game, params string[] buttons)
-	{
-		foreach (string button in buttons)
-		{
-			game.Tap(button);
-			game.Step(2);
-		}
-	}
-
 	/// <summary>
 	/// What the stand-ins log (billing, toasts) while the action runs.
 	/// </summary>

@@ -6,25 +6,8 @@ using Xunit;
 /// The jobs that live in the start: each played through the Player's Host as a person would, on a
 /// fresh game with its own preference and cloud files.
 /// </summary>
-public class PlayerJobTests : IDisposable
+public class PlayerJobTests : GameTest
 {
-	const float loaderTime = 8;		// the Loader waits out the entry ad (none is ever ready), then fades
-
-	readonly string dir = Directory.CreateTempSubdirectory("player-test-").FullName;
-
-	public void Dispose()
-	{
-		Directory.Delete(dir, true);
-	}
-
-	FreshGame Start(bool waitForMenu = true)
-	{
-		FreshGame game = new FreshGame(Path.Combine(dir, "test.prefs"), Path.Combine(dir, "test.cloud"));
-		if (waitForMenu)
-			game.Step(loaderTime);
-		return game;
-	}
-
 	[Fact]
 	public void StartUpCountsTheSessionAndLeavesTheLoaderForTheMenu()
 	{
@@ -39,7 +22,7 @@ public class PlayerJobTests : IDisposable
 		Assert.Equal(0, game.ExceptionCount);
 		game.Quit();
 
-		Assert.Equal(2, Start(false).Static("SessionInfo", "Session"));
+		Assert.Equal(2, Start(waitForMenu: false).Static("SessionInfo", "Session"));
 	}
 
 	[Fact]

@@ -6,22 +6,8 @@ using Xunit;
 /// <summary>
 /// The race from the menu to the results and their claim, then the rules it rests on.
 /// </summary>
-public class RaceTests : IDisposable
+public class RaceTests : GameTest
 {
-	readonly string dir = Directory.CreateTempSubdirectory("race-test-").FullName;
-
-	public void Dispose()
-	{
-		Directory.Delete(dir, true);
-	}
-
-	FreshGame Start()
-	{
-		FreshGame game = new FreshGame(Path.Combine(dir, "test.prefs"), Path.Combine(dir, "test.cloud"));
-		game.Step(8);
-		return game;
-	}
-
 	static dynamic Mode(FreshGame game, int mode)
 	{
 		return game.Static("DataManager", "Instance").chapterDataManager[0].gameModes[mode];

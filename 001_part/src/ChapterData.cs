@@ -1,3 +1,5 @@
+using System.Linq;
+
 /// <summary>
 /// A chapter of four game modes; it opens at levelToUnlock.
 /// </summary>
@@ -49,13 +51,7 @@ public class ChapterData
 	/// </summary>
 	public GameModeData GetLastUnlockedMode()
 	{
-		GameModeData last = null;
-		foreach (GameModeData mode in gameModes)
-		{
-			if (mode.isUnlocked)
-				last = mode;
-		}
-		return last;
+		return gameModes.LastOrDefault(mode => mode.isUnlocked);
 	}
 
 	/// <summary>

@@ -1,3 +1,5 @@
+using System.Linq;
+
 /// <summary>
 /// One game mode of a chapter and its maps. Locked modes open on reaching levelToUnlock and the
 /// previous mode's completion, or earlier for costToUnlock. A UnityEngine.Object so that callers
@@ -49,12 +51,6 @@ public class GameModeData : UnityEngine.Object
 	/// </summary>
 	public MapData GetLastUnlockedMap()
 	{
-		MapData last = null;
-		foreach (MapData map in maps)
-		{
-			if (map.isUnlocked)
-				last = map;
-		}
-		return last;
+		return maps.LastOrDefault(map => map.isUnlocked);
 	}
 }

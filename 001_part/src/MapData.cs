@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 /// <summary>
 /// One map of a game mode: its race settings, costs, goal and saved state (unlock, cooldown,
@@ -70,13 +71,7 @@ public class MapData : UnityEngine.Object
 	/// </summary>
 	public int GetCollectableGold()
 	{
-		int sum = 0;
-		foreach (Goal.GoalStep step in goal.steps)
-		{
-			if (!step.completed)
-				sum += step.reward.Gold;
-		}
-		return sum;
+		return goal.steps.Where(step => !step.completed).Sum(step => step.reward.Gold);
 	}
 
 	/// <summary>
@@ -84,12 +79,6 @@ public class MapData : UnityEngine.Object
 	/// </summary>
 	public int GetCollectableExp()
 	{
-		int sum = 0;
-		foreach (Goal.GoalStep step in goal.steps)
-		{
-			if (!step.completed)
-				sum += step.reward.Exp;
-		}
-		return sum;
+		return goal.steps.Where(step => !step.completed).Sum(step => step.reward.Exp);
 	}
 }
