@@ -40,11 +40,6 @@ namespace UnityEngine
 			return go.GetComponent<T>();
 		}
 
-		public T GetComponentInChildren<T>()
-		{
-			return go.GetComponentInChildren<T>();
-		}
-
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			return go.GetComponentsInChildren<T>(includeInactive);
@@ -119,16 +114,6 @@ namespace UnityEngine
 		{
 			get { return parentTransform == null ? localPosition : parentTransform.position + localPosition; }
 			set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
-		}
-
-		public int childCount
-		{
-			get { return children.Count; }
-		}
-
-		public Transform GetChild(int index)
-		{
-			return children[index];
 		}
 
 		public IEnumerator GetEnumerator()

@@ -101,12 +101,6 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public T GetComponentInChildren<T>()
-		{
-			T[] all = GetComponentsInChildren<T>();
-			return all.Length > 0 ? all[0] : default(T);
-		}
-
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			List<T> found = new List<T>();

@@ -77,24 +77,5 @@ namespace UnityEngine
 			if (go != null)
 				go.transform.root.gameObject.keptOnLoad = true;
 		}
-
-		public static Object FindObjectOfType(Type type)
-		{
-			foreach (GameObject go in Engine.AllObjects())
-			{
-				if (go.activeInHierarchy)
-				{
-					Component c = go.GetComponent(type);
-					if (c != null)
-						return c;
-				}
-			}
-			return null;
-		}
-
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			return (T)FindObjectOfType(typeof(T));
-		}
 	}
 }

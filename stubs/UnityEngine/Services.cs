@@ -13,7 +13,6 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float time { get; internal set; }
 		public static float unscaledTime { get; internal set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static int frameCount { get; internal set; }
 		public static float timeScale = 1;
 	}
@@ -37,7 +36,6 @@ namespace UnityEngine
 	{
 		public static string loadedLevelName { get; internal set; } = "";
 		public static ThreadPriority backgroundLoadingPriority = ThreadPriority.Normal;
-		public static string persistentDataPath = ".";
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 
 		/// <summary>
@@ -143,8 +141,6 @@ namespace UnityEngine
 		}
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); }
-		public static void DeleteAll() { Values.Clear(); }
 		public static void SetInt(string key, int value) { Values[key] = "i" + value.ToString(System.Globalization.CultureInfo.InvariantCulture); }
 		public static void SetFloat(string key, float value) { Values[key] = "f" + value.ToString("R", System.Globalization.CultureInfo.InvariantCulture); }
 		public static void SetString(string key, string value) { Values[key] = "s" + value; }
@@ -170,7 +166,6 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None,
 		Escape
 	}
 
@@ -213,11 +208,6 @@ namespace UnityEngine
 		public static void Log(object message)
 		{
 			Console.WriteLine(message);
-		}
-
-		public static void LogWarning(object message)
-		{
-			Console.WriteLine("Warning: " + message);
 		}
 
 		public static void LogError(object message)
