@@ -96,7 +96,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void TheShopsFreePackGivesThreeVipForAVideoAndAPaidPackStaysUnpaid()
+	public void TheShopsFreePackGivesThreeVipAndTheWindowForAVideoAndAPaidPackStaysUnpaid()
 	{
 		FreshGame game = Start();
 		Go(game, "ShowShopAction");
@@ -106,6 +106,8 @@ public class MenuTests : GameTest
 		string log = Log(() => { game.Tap("GoldPackFree"); game.Step(1); });
 		Assert.Equal(8, game.Static("PlayerData", "Vip"));
 		Assert.Contains("toast: Get 3 Free VIP Cards!", log);
+		Assert.Contains("purchasedWindow/amountDisplay: +3 VIP", game.Screen());
+		game.Tap("CloseAction");
 
 		log = Log(() => { game.Tap("VipPack1"); game.Step(1); });
 		Assert.Contains("pay vip1: not paid", log);

@@ -182,7 +182,7 @@ public class ShopPane : Pane
 	/// </summary>
 	public void OnVideoOver()
 	{
-		PlayerData.AddVip(3);
+		StoreManager.ForcePurchaseItem(StoreItemID.GoldPackFree, 3);
 		Adunion4Unity.Instance.ShowToast("Get 3 Free VIP Cards!");
 	}
 }
