@@ -15,14 +15,12 @@ public static class Host
 	static MonoBehaviour held;		// the touchable under the finger, while it stays down
 
 	/// <summary>
-	/// Fresh engine, saved preferences and cloud save from these files, then the Loader scene.
+	/// Saved preferences and cloud save from these files, then the Loader scene.
 	/// </summary>
 	public static void Start(string prefsPath, string cloudPath)
 	{
 		Engine.PlayerPrefsPath = prefsPath;
 		CloudStorage.FilePath = cloudPath;
-		Engine.Reset();
-		held = null;
 		Scenes.Register();
 		Engine.LoadScene("Loader");
 	}

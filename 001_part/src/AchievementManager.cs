@@ -54,15 +54,7 @@ public class AchievementManager
 			foreach (GameModeData mode in chapters[i].gameModes)
 			{
 				foreach (MapData map in mode.maps)
-				{
-					foreach (Goal.GoalStep step in map.goal.steps)
-					{
-						if (step.completed)
-						{
-							trophies++;
-						}
-					}
-				}
+					trophies += map.goal.CompletedSteps;
 			}
 		}
 		SetProgress(Achievement.Kind.Trophies, trophies);

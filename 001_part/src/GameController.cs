@@ -111,9 +111,7 @@ public class GameController : MonoBehaviour, IEscapeBackable
 		data.racerResults = track.GetResults(timer.time);
 		DataManager.Instance.carDataManager.LastChosen.ApplyRaceDamage(cars[0].hitPointsLost);
 
-		int position = 0;
-		while (data.racerResults[position].racerID != 0)
-			position++;
+		int position = System.Array.FindIndex(data.racerResults, r => r.racerID == 0);
 		bool won = data.raceType == RaceType.Checkpoints ? cars[0].finished : position == 0;
 
 		uiControl.SetForRaceFinished();

@@ -18,6 +18,12 @@ public class LevelUpWindow : Window
 
 	private void PlayerDataChanged()
 	{
+		// A window that never woke gets no OnDestroy: it leaves the event once it is gone.
+		if (!this)
+		{
+			PlayerData.ChangedEvent -= PlayerDataChanged;
+			return;
+		}
 		if (PlayerData.Level > lastLevel)
 		{
 			levelDisplay.text = "Level " + (PlayerData.Level + 1);

@@ -89,10 +89,8 @@ public class PromoPackManager
 		}
 
 		CarData car = DataManager.Instance.carDataManager.FindCarByModel(pack.carModel);
-		car.Unlock();
 		car.Buy();
-		PlayerData.AddVip(pack.vipAmount);
-		PlayerData.AddGold(pack.cashAmount);
+		PlayerData.AddReward(new Reward(pack.cashAmount, pack.vipAmount, 0));
 
 		current = -1;
 		Save();

@@ -76,9 +76,7 @@ public class RaceData
 	private List<Goal.GoalStep> GetNewlyReachedSteps()
 	{
 		List<Goal.GoalStep> steps = new List<Goal.GoalStep>();
-		int index = 0;
-		while (racerResults[index].racerID != 0)
-			index++;
+		int index = System.Array.FindIndex(racerResults, r => r.racerID == 0);
 		RaceResult result = racerResults[index];
 
 		foreach (Goal.GoalStep step in map.goal.steps)
@@ -122,7 +120,7 @@ public class RaceData
 		float share = map.racerCount > 2 ? (index - 1f) / (map.racerCount - 2f) : 0f;
 		int power = Mathf.RoundToInt(map.mapAIData.recommendedPower * Mathf.Lerp(1.02f, 0.9f, share));
 		float speedRatio = Mathf.Sqrt((float) power / Mathf.Max(1, player.power));
-		CarData car = DataManager.Instance.carDataManager.GetCar(map.mapAIData.recommendedLevel);
+		CarData car = System.Array.FindLast(DataManager.Instance.carDataManager.datas, c => c.unlockLevel <= map.mapAIData.recommendedLevel);
 
 		CarParams p = new CarParams();
 		p.displayName = car.displayName;

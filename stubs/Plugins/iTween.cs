@@ -10,7 +10,7 @@ namespace MoPubLib
 	public class iTween : MonoBehaviour
 	{
 		public enum EaseType { linear, easeOutBack, easeInBack, easeInCubic, easeInQuint, easeOutSine, easeInSine, easeInOutSine }
-		public enum LoopType { none, loop, pingPong }
+		public enum LoopType { none, pingPong }
 
 		private enum Kind { Move, Scale, Rotate, Tint }
 
@@ -110,11 +110,7 @@ namespace MoPubLib
 				Finish();
 				return;
 			}
-			if (loopType == LoopType.loop)
-			{
-				progress %= 1f;
-			}
-			else if (loopType == LoopType.pingPong)
+			if (loopType == LoopType.pingPong)
 			{
 				progress %= 2f;
 				if (progress > 1f)

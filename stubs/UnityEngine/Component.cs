@@ -45,9 +45,9 @@ namespace UnityEngine
 			return go.GetComponentsInChildren<T>(includeInactive);
 		}
 
-		public void SendMessage(string methodName, object value = null)
+		public void SendMessage(string methodName)
 		{
-			go.SendMessage(methodName, value);
+			go.SendMessage(methodName);
 		}
 	}
 
@@ -124,11 +124,6 @@ namespace UnityEngine
 		public void Rotate(float x, float y, float z)
 		{
 			localEulerAngles += new Vector3(x, y, z);
-		}
-
-		public void Rotate(Vector3 eulerAngles, Space relativeTo = Space.Self)
-		{
-			localEulerAngles += eulerAngles;
 		}
 	}
 }

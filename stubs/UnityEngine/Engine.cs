@@ -89,7 +89,7 @@ namespace UnityEngine
 			return sb.ToString();
 		}
 
-		public static string PathOf(Transform t)
+		static string PathOf(Transform t)
 		{
 			return t.parent == null ? t.gameObject.name : PathOf(t.parent) + "/" + t.gameObject.name;
 		}
@@ -108,30 +108,6 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in Awoken())
 				Call(mb, "OnApplicationQuit");
 			PlayerPrefs.Save();
-		}
-
-		public static void Reset()
-		{
-			foreach (GameObject go in AllObjects().Where(o => o.transform.parent == null))
-				DestroyNow(go);
-			objects.Clear();
-			behaviours.Clear();
-			pendingAwake.Clear();
-			destroyQueue.Clear();
-			invokes.Clear();
-			coroutines.Clear();
-			scenes.Clear();
-			prefabs.Clear();
-			Exceptions.Clear();
-			pendingLoad = null;
-			backPending = backDown = false;
-			QuitRequested = false;
-			MousePosition = Vector3.zero;
-			Time.time = Time.unscaledTime = 0;
-			Time.frameCount = 0;
-			Time.timeScale = 1;
-			Application.loadedLevelName = "";
-			PlayerPrefs.Reload();
 		}
 
 		/// <summary>
@@ -275,7 +251,17 @@ namespace UnityEngine
 			GameObject go = obj as GameObject;
 			if (go != null)
 			{
-				foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>(true))
+				// Every OnDisable of the hierarchy runs before any OnDestroy, as in the engine.
+				MonoBehaviour[] scripts = go.GetComponentsInChildren<MonoBehaviour>(true);
+				foreach (MonoBehaviour mb in scripts)
+				{
+					if (mb.enabledState)
+					{
+						mb.enabledState = false;
+						Call(mb, "OnDisable");
+					}
+				}
+				foreach (MonoBehaviour mb in scripts)
 					DestroyNow(mb);
 				foreach (Transform t in go.GetComponentsInChildren<Transform>(true))
 				{

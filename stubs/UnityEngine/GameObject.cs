@@ -11,10 +11,6 @@ namespace UnityEngine
 		internal bool keptOnLoad;
 		private bool active = true;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -122,14 +118,17 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Calls the named method, private ones too, on every script of this object.
+		/// Calls the named method, private ones too, on every script of this object; an inactive
+		/// object gets no messages.
 		/// </summary>
-		public void SendMessage(string methodName, object value = null)
+		public void SendMessage(string methodName)
 		{
+			if (!activeInHierarchy)
+				return;
 			bool received = false;
 			foreach (Component c in components.ToArray())
 			{
-				if (c is MonoBehaviour mb && Engine.Call(mb, methodName, value))
+				if (c is MonoBehaviour mb && Engine.Call(mb, methodName))
 					received = true;
 			}
 			if (!received)

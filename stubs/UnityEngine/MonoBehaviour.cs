@@ -34,11 +34,6 @@ namespace UnityEngine
 			return Engine.IsInvoking(this, null);
 		}
 
-		public bool IsInvoking(string methodName)
-		{
-			return Engine.IsInvoking(this, methodName);
-		}
-
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			return Engine.StartCoroutine(this, routine);

@@ -66,8 +66,6 @@ namespace UnityEngine
 				copy.name = prefab.name + "(Clone)";
 				return copy;
 			}
-			if (original is Material material)
-				return new Material(material);
 			throw new ArgumentException("Instantiate: not a prefab: " + original);
 		}
 

@@ -61,8 +61,6 @@ namespace UnityEngine
 	{
 		private Material mat;
 
-		public bool enabled = true;
-
 		public Material material
 		{
 			get
@@ -106,11 +104,9 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		public float speed = 1;
-		public string lastTrigger;
 
 		public void SetTrigger(string name)
 		{
-			lastTrigger = name;
 		}
 	}
 

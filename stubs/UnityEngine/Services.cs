@@ -77,12 +77,12 @@ namespace UnityEngine
 			get
 			{
 				if (values == null)
-					Reload();
+					Load();
 				return values;
 			}
 		}
 
-		internal static void Reload()
+		static void Load()
 		{
 			values = new Dictionary<string, string>();
 			string path = Engine.PlayerPrefsPath;
@@ -110,7 +110,7 @@ namespace UnityEngine
 
 		static string Escape(string s)
 		{
-			return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n");
+			return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r");
 		}
 
 		static string Unescape(string s)
@@ -121,7 +121,7 @@ namespace UnityEngine
 				if (s[i] == '\\' && i + 1 < s.Length)
 				{
 					char c = s[++i];
-					sb.Append(c == 't' ? '\t' : c == 'n' ? '\n' : c);
+					sb.Append(c == 't' ? '\t' : c == 'n' ? '\n' : c == 'r' ? '\r' : c);
 				}
 				else
 					sb.Append(s[i]);
