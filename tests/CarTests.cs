@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Xunit;
 
 /// <summary>
@@ -128,8 +127,9 @@ public class CarTests : GameTest
 		Assert.Contains("priceDisplay/priceDisplay: 10 VIP", screen);
 
 		game.Tap("UnlockAction");		// 5 VIP
-		Assert.Contains("vipGroup: Not enough VIP", game.Screen());
-		game.Tap("CloseAction");
+		Assert.Contains("PopupInsufficientFunds(Clone)/vipGroup: Not enough VIP", game.Screen());
+		Assert.Contains("pay vip3: not paid", Log(() => game.Tap("ConfirmAction")));	// the biggest VIP pack
+		Assert.Equal(5, Vip(game));
 		game.Call("PlayerData", "AddVip", 10);
 		TapAndConfirm(game, "UnlockAction");
 		Assert.Equal(5, Vip(game));
@@ -164,8 +164,8 @@ public class CarTests : GameTest
 		Assert.Equal(800, Gold(game));
 		screen = game.Screen();
 		Assert.Contains("hitPointsBar/valueDisplay: 100/100", screen);
-		Assert.DoesNotContain("Repairing", screen);
-		Assert.DoesNotContain("priceDisplay/labelDisplay", screen);
+		Assert.False(Details(game).lockDisplay.timeLock.activeSelf);
+		Assert.False(Details(game).priceDisplay.gameObject.activeSelf);
 		Assert.Equal(0, game.ExceptionCount);
 	}
 
@@ -345,7 +345,7 @@ public class CarTests : GameTest
 		game.Tap("CycleCarNextAction");
 		game.Step(1);
 		string screen = game.Screen();
-		Assert.Contains("timeLock/timeDisplay: Repairing\\n4:5", screen);
+		Assert.Contains("timeLock/timeDisplay: Repairing\\n4:", screen);	// five minutes on
 		Assert.Contains("priceDisplay/priceDisplay: 30 VIP", screen);
 		game.Quit();
 

@@ -25,9 +25,10 @@ public sealed class FreshGame
 	readonly Assembly[] assemblies;
 
 	/// <summary>
-	/// Starts the game (the Loader scene) with these preference and cloud files.
+	/// Starts the game (the Loader scene) with these preference and cloud files, after the optional
+	/// set-up (e.g. of the engine's statics).
 	/// </summary>
-	public FreshGame(string prefsPath, string cloudPath)
+	public FreshGame(string prefsPath, string cloudPath, Action<FreshGame> setUp = null)
 	{
 		Context context = new Context();
 		Assembly player = context.LoadFromAssemblyName(new AssemblyName("Player"));
@@ -35,6 +36,7 @@ public sealed class FreshGame
 		{
 			player, context.LoadFromAssemblyName(new AssemblyName("Game")), context.LoadFromAssemblyName(new AssemblyName("UnityEngine"))
 		};
+		setUp?.Invoke(this);
 		Host("Start", prefsPath, cloudPath);
 	}
 
@@ -83,9 +85,14 @@ public sealed class FreshGame
 		return field != null ? field.GetValue(null) : t.GetProperty(member).GetValue(null);
 	}
 
-	public void SetStatic(string type, string property, object value)
+	public void SetStatic(string type, string member, object value)
 	{
-		Type(type).GetProperty(property).SetValue(null, value);
+		Type t = Type(type);
+		FieldInfo field = t.GetField(member);
+		if (field != null)
+			field.SetValue(null, value);
+		else
+			t.GetProperty(member).SetValue(null, value);
 	}
 
 	/// <summary>
@@ -121,7 +128,10 @@ public sealed class FreshGame
 		get { return Static("UnityEngine.Engine", "Exceptions").Count; }
 	}
 
-	Type Type(string name)
+	/// <summary>
+	/// A type of the game, the Player or the engine by full name.
+	/// </summary>
+	public Type Type(string name)
 	{
 		foreach (Assembly a in assemblies)
 		{

@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 
+// Log swaps Console.Out: no other test may write meanwhile.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// What every test class shares: a temp folder for its preference and cloud files, and fresh games
 /// started there.
@@ -18,9 +21,9 @@ public abstract class GameTest : IDisposable
 	/// A fresh game on these files; by default run past the Loader, which waits out the entry ad (none
 	/// is ever ready) and fades.
 	/// </summary>
-	protected FreshGame Start(string prefs = "test.prefs", bool waitForMenu = true)
+	protected FreshGame Start(string prefs = "test.prefs", bool waitForMenu = true, Action<FreshGame> setUp = null)
 	{
-		FreshGame game = new FreshGame(Path.Combine(dir, prefs), Path.Combine(dir, "test.cloud"));
+		FreshGame game = new FreshGame(Path.Combine(dir, prefs), Path.Combine(dir, "test.cloud"), setUp);
 		if (waitForMenu)
 			game.Step(8);
 		return game;
@@ -36,5 +39,24 @@ public abstract class GameTest : IDisposable
 			game.Tap(button);
 			game.Step(2);
 		}
+	}
+
+	/// <summary>
+	/// What the game and the stand-ins log (billing, toasts, Debug.Log) while the action runs.
+	/// </summary>
+	protected static string Log(Action action)
+	{
+		TextWriter old = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			action();
+		}
+		finally
+		{
+			Console.SetOut(old);
+		}
+		return log.ToString();
 	}
 }

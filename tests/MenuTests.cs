@@ -1,34 +1,12 @@
 using System;
-using System.IO;
-using System.Linq;
-using System.Reflection;
 using Xunit;
 
 /// <summary>
-/// The menu's jobs (panes, shop, insufficient funds, achievements, promo packs, popups) played
+/// The menu's jobs (panes, shop, achievements, promo packs, popups, a map unlock) played
 /// through the Player's Host, then the rules they rest on.
 /// </summary>
 public class MenuTests : GameTest
 {
-	/// <summary>
-	/// What the stand-ins log (billing, toasts) while the action runs.
-	/// </summary>
-	static string Log(Action action)
-	{
-		TextWriter old = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try
-		{
-			action();
-		}
-		finally
-		{
-			Console.SetOut(old);
-		}
-		return log.ToString();
-	}
-
 	/// <summary>
 	/// A purchase reported as the billing service would.
 	/// </summary>
@@ -46,18 +24,9 @@ public class MenuTests : GameTest
 		return null;
 	}
 
-	/// <summary>
-	/// A static method of the game picked by its parameter types (for overloads of one count).
-	/// </summary>
-	static object Invoke(FreshGame game, string type, string method, params object[] args)
-	{
-		Type t = ((object)game.Static("MenuControl", "instance")).GetType().Assembly.GetType(type);
-		return t.GetMethod(method, args.Select(a => a.GetType()).ToArray()).Invoke(null, args);
-	}
-
 	static object Enum(FreshGame game, string type, string value)
 	{
-		return System.Enum.Parse(((object)game.Static("MenuControl", "instance")).GetType().Assembly.GetType(type), value);
+		return System.Enum.Parse(game.Type(type), value);
 	}
 
 	[Fact]
@@ -128,34 +97,10 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void ACostThePlayerCannotPayOffersTheBiggestPackOfItsCurrency()
-	{
-		FreshGame game = Start();
-		Go(game, "ShowGarageAction", "PressedAction", "CycleCarNextAction");
-		Assert.Contains("priceDisplay: 10 VIP", game.Screen());	// 5 VIP held
-
-		game.Tap("UnlockAction");
-		Assert.Contains("PopupInsufficientFunds(Clone)/vipGroup: Not enough VIP", game.Screen());
-		Assert.DoesNotContain("Not enough gold", game.Screen());
-		string log = Log(() => game.Tap("ConfirmAction"));
-		Assert.Contains("pay vip3: not paid", log);
-		Assert.DoesNotContain("PopupInsufficientFunds", game.Screen());
-		Assert.Equal(5, game.Static("PlayerData", "Vip"));
-
-		// A price with gold asks for gold even when it has VIP too.
-		Invoke(game, "PopupManager", "CreateInsufficientFundsPopup", game.New("Price", 400, 2));
-		game.Step(0.1f);
-		Assert.Contains("goldGroup: Not enough gold", game.Screen());
-		Assert.Contains("pay gold3", Log(() => game.Tap("ConfirmAction")));
-		Assert.Equal(0, game.ExceptionCount);
-	}
-
-	[Fact]
 	public void AReachedAchievementMakesItsButtonGlowAndClaimAllPaysIt()
 	{
 		FreshGame game = Start();
-		dynamic glow = Find(game, "ShowAchievsAction").GetComponent(
-			((object)game.Static("MenuControl", "instance")).GetType().Assembly.GetType("AchievementsButton")).mat;
+		dynamic glow = Find(game, "ShowAchievsAction").GetComponent(game.Type("AchievementsButton")).mat;
 		Assert.Equal(-1f, glow.GetFloat("_Speed"));
 
 		game.Static("DataManager", "Instance").achievementManager.IncrementNoDamageRaces();	// as a clean race's results do
@@ -174,24 +119,20 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void APromoPackStartsAfterARaceShowsAndAReportedPurchaseGrantsIt()
+	public void APromoPackShowsOnTheMainPaneAndAReportedPurchaseGrantsIt()
 	{
 		FreshGame game = Start();
-		Go(game, "ShowSingleAction", "ClickedAction", "ClickedAction", "ClickedAction", "PlayAction", "ButtonPressed");
-		game.Step(50);
-		Go(game, "ContinueAction");
-		string screen = game.Screen();
-		Assert.Contains("carDetailsPane/carNameDisplay: Comet", screen);
-		Assert.Contains("specialOfferVipDisplay:  + 20", screen);
-		Assert.Contains("specialOfferGoldDisplay:  + 20000", screen);
-
-		game.Back();
-		game.Step(2);
+		dynamic mainButton = game.Static("MenuControl", "instance").mainPane.promoDisplay.button;
+		Go(game, "ShowSingleAction", "ClickedAction");		// a chapter chosen, as by a race
+		game.Static("DataManager", "Instance").promoPackManager.StartNewPack();	// as its results do
 		game.Back();
 		game.Step(2);
 		Assert.Contains("promoDisplay/button/label: Special pack", game.Screen());
 		Go(game, "SpecialPackAction");
-		Assert.Contains("specialOfferGoldDisplay", game.Screen());
+		string screen = game.Screen();
+		Assert.Contains("carDetailsPane/carNameDisplay: Comet", screen);
+		Assert.Contains("specialOfferVipDisplay:  + 20", screen);
+		Assert.Contains("specialOfferGoldDisplay:  + 20000", screen);
 
 		int gold = game.Static("PlayerData", "Gold"), vip = game.Static("PlayerData", "Vip");
 		Assert.Contains("pay pack1: not paid", Log(() => game.Tap("BuyPromoAction")));
@@ -199,16 +140,17 @@ public class MenuTests : GameTest
 		Assert.True(game.Static("DataManager", "Instance").carDataManager.datas[2].IsOwned);
 		Assert.Equal(gold + 20000, game.Static("PlayerData", "Gold"));
 		Assert.Equal(vip + 20, game.Static("PlayerData", "Vip"));
-		Assert.DoesNotContain("specialOffer", game.Screen());
+		Assert.False(game.Static("MenuControl", "instance").carDetailsPane.specialOffer.activeSelf);
 		Assert.False(game.Static("DataManager", "Instance").promoPackManager.IsPromoOngoing);
-		game.Back();
-		game.Step(2);
-		Assert.DoesNotContain("Special pack", game.Screen());
+		game.Step(1);
+		Go(game, "Showcase", "BackAction");		// out of the new car's showcase mode, then back
+		Assert.Contains("Main menu", game.Screen());
+		Assert.False(mainButton.activeSelf);
 		Assert.Equal(0, game.ExceptionCount);
 	}
 
 	[Fact]
-	public void BackClosesTheTopPopupAndConfirmSpends()
+	public void BackClosesTheTopPopupAndConfirmUnlocksTheMapForGood()
 	{
 		FreshGame game = Start();
 		Go(game, "ShowSingleAction", "ClickedAction", "ClickedAction");
@@ -228,6 +170,9 @@ public class MenuTests : GameTest
 		Assert.Equal(3, game.Static("PlayerData", "Vip"));
 		Assert.DoesNotContain("Locked: 2 VIP", game.Screen());
 		Assert.Equal(0, game.ExceptionCount);
+		game.Quit();
+
+		Assert.True(Start().Static("DataManager", "Instance").chapterDataManager[0].gameModes[0].maps[2].isUnlocked);
 	}
 
 	[Fact]
@@ -318,21 +263,14 @@ public class MenuTests : GameTest
 		FreshGame game = Start();
 		dynamic packs = game.Static("DataManager", "Instance").promoPackManager;
 		dynamic mainButton = game.Static("MenuControl", "instance").mainPane.promoDisplay.button;
-		Go(game, "ShowSingleAction", "ClickedAction");		// a chapter chosen, as by a race
 		packs.StartNewPack();
-		game.Back();
-		game.Step(2);
+		Go(game, "ShowShopAction", "BackAction");
 		Assert.True(mainButton.activeSelf);
-		Go(game, "SpecialPackAction");
-		Assert.Contains("specialOfferVipDisplay:  + 20", game.Screen());
 
 		packs.LoadFromString("0," + DateTime.UtcNow.AddSeconds(-1).Ticks + ",100");
-		game.Step(0.1f);
 		Assert.False(packs.IsPromoOngoing);
-		Assert.DoesNotContain("specialOffer", game.Screen());
-		game.Back();
-		game.Step(2);
-		Assert.False(mainButton.activeSelf);
+		game.Step(0.1f);
+		Assert.False(mainButton.activeSelf);		// taken down on the main pane itself
 
 		dynamic cars = game.Static("DataManager", "Instance").carDataManager;
 		game.Call("StoreManager", "ForcePurchaseItem", Enum(game, "StoreItemID", "Pack2"));

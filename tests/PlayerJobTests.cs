@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Xunit;
 
 /// <summary>
@@ -28,11 +27,13 @@ public class PlayerJobTests : GameTest
 	[Fact]
 	public void OptionsToggledAreSavedAndLoadedOnTheNextStart()
 	{
-		FreshGame game = Start();
+		Action<FreshGame> tilting = g => g.SetStatic("UnityEngine.SystemInfo", "supportsAccelerometer", true);
+		FreshGame game = Start(setUp: tilting);
 		game.Tap("SettingsAction");
 		game.Step(1);
 		Assert.Contains("chosenCameraModeDisplay: Normal", game.Screen());
 		Assert.Contains("chosenSpeedUnitsDisplay: KMH", game.Screen());
+		Assert.Contains("chosenSteeringMethodDisplay: Tilt", game.Screen());
 
 		game.Tap("ChangeCameraAction");
 		game.Tap("ChangeUnitAction");
@@ -40,13 +41,13 @@ public class PlayerJobTests : GameTest
 		Assert.Contains("chosenCameraModeDisplay: Immersive", game.Screen());
 		game.Quit();
 
-		FreshGame next = Start();
+		FreshGame next = Start(setUp: tilting);
 		next.Tap("SettingsAction");
 		next.Step(1);
 		string screen = next.Screen();
 		Assert.Contains("chosenCameraModeDisplay: Immersive", screen);
 		Assert.Contains("chosenSpeedUnitsDisplay: MPH", screen);
-		Assert.Contains("chosenSteeringMethodDisplay: Buttons", screen);	// this host cannot tilt
+		Assert.Contains("chosenSteeringMethodDisplay: Buttons", screen);
 		Assert.Equal(0, next.ExceptionCount);
 	}
 
@@ -88,5 +89,28 @@ public class PlayerJobTests : GameTest
 		game.Back();
 		game.Tap("QuitAction");
 		Assert.True(game.Static("UnityEngine.Engine", "QuitRequested"));
+	}
+
+	[Fact]
+	public void AFinishedRaceShowsTheRaterFromTheSecondSessionOnWhenThePlayerHasPlayedEnough()
+	{
+		// The first race on a new player's first map; back to the menu after the rater's thresholds
+		// of games played and won are passed.
+		Func<FreshGame, string> raceLog = game =>
+		{
+			Go(game, "ShowSingleAction", "ClickedAction", "ClickedAction", "ClickedAction", "PlayAction", "ButtonPressed");
+			for (int i = 0; i < 200 && !game.Call("RaceData", "IsCurrentFinished"); i++)
+				game.Step(1);
+			for (int i = 0; i < 3; i++)
+				game.Call("SessionInfo", "AddGameCount");
+			game.Call("SessionInfo", "AddGameBalance");
+			string log = Log(() => game.Step(4));
+			Assert.Contains("resultsPane/topBar/label: Results", game.Screen());
+			return log;
+		};
+		Assert.DoesNotContain("ShowRaterWindow", raceLog(Start("first.prefs")));
+
+		Start().Quit();
+		Assert.Contains("+++ ShowRaterWindow", raceLog(Start()));
 	}
 }

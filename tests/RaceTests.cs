@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using Xunit;
 
 /// <summary>
@@ -63,25 +62,25 @@ public class RaceTests : GameTest
 	static List<dynamic> Cars(FreshGame game)
 	{
 		dynamic controller = game.Static("GameController", "instance");
-		Type type = ((object)controller).GetType().Assembly.GetType("Car");
 		List<dynamic> cars = new List<dynamic>();
 		foreach (dynamic child in controller.transform)
 		{
-			dynamic car = child.GetComponent(type);
+			dynamic car = child.GetComponent(game.Type("Car"));
 			if (car != null)
 				cars.Add(car);
 		}
 		return cars;
 	}
 
-	// Runs the race to its end; the last screen of the HUD.
-	static string RunToEnd(FreshGame game)
+	// Runs the race to its end, checking each second; the last screen of the HUD.
+	static string RunToEnd(FreshGame game, Action check = null)
 	{
 		string hud = "";
 		for (int i = 0; i < 200 && !Finished(game); i++)
 		{
 			hud = game.Screen();
 			game.Step(1);
+			check?.Invoke();
 		}
 		Assert.True(Finished(game));
 		return hud;
@@ -105,7 +104,25 @@ public class RaceTests : GameTest
 		game.Step(3);
 		Assert.Contains("countdown/display: GO", game.Screen());
 
-		string hud = RunToEnd(game);
+		// Each second: the rank counts the cars finished or further on, the lap shown is the half of
+		// the distance reached.
+		dynamic track = game.Static("TrackController", "instance");
+		List<dynamic> cars = Cars(game);
+		Assert.Equal(4, cars.Count);
+		string hud = RunToEnd(game, () =>
+		{
+			foreach (dynamic car in cars)
+			{
+				int ahead = 0;
+				foreach (dynamic other in cars)
+					ahead += other.finished || (!car.finished && other.distance > car.distance) ? 1 : 0;
+				if (!car.finished)
+					Assert.Equal(ahead, track.GetRacerPosition(car.id));
+				Assert.Equal(Math.Min(1, (int)(track.GetRacerProgress(car.id) * 2)), track.GetRacerDisplayLap(car.id));
+			}
+		});
+		float time = game.Static("Timer", "instance").time;
+		Assert.InRange((float)cars[0].finishTime, time - 1f / 30, time);
 		dynamic data = game.Static("RaceData", "current");
 		Assert.Contains("lapDisplay/display: Lap: 2/2", hud);
 		Assert.True(data.collectedGold > 0);
@@ -117,7 +134,14 @@ public class RaceTests : GameTest
 		screen = game.Screen();
 		Assert.Contains("resultsPane/topBar/label: Results", screen);
 		for (int i = 0; i < 4; i++)
-			Assert.Contains("resultItems" + i + "/nameLabel: " + data.racers[data.racerResults[i].racerID].name, screen);
+		{
+			dynamic result = data.racerResults[i], car = cars[result.racerID];
+			Assert.Contains("resultItems" + i + "/nameLabel: " + data.racers[result.racerID].name, screen);
+			Assert.Equal(!car.finished, result.cancelled);
+			if (car.finished)
+				Assert.Equal(car.finishTime, result.time);
+			Assert.True(i == 0 || result.time >= data.racerResults[i - 1].time);
+		}
 		Assert.Equal(0, game.ExceptionCount);
 	}
 
@@ -135,7 +159,7 @@ public class RaceTests : GameTest
 		game.Step(2);
 		Assert.Equal(time, (float)timer.time);
 		Assert.Contains("pauseWindow/label: Paused", game.Screen());
-		Assert.DoesNotContain("timeDisplay", game.Screen());
+		Assert.False(game.Static("PlayerHUD", "instance").timeDisplay.gameObject.activeInHierarchy);
 		game.Tap("ResumeAction");
 		game.Step(1);
 		Assert.True(timer.time > time + 0.9f);
@@ -188,7 +212,8 @@ public class RaceTests : GameTest
 		Assert.Equal(3, map.goal.CompletedSteps);
 		dynamic achievements = game.Static("DataManager", "Instance").achievementManager.achievements;
 		Assert.Equal(3, achievements[0].progress);		// trophies
-		Assert.Equal(data.playerReceivedAnyDamage ? 0 : 1, achievements[3].progress);
+		Assert.False(data.playerReceivedAnyDamage);
+		Assert.Equal(1, achievements[3].progress);		// races without damage
 		Assert.Contains("carDetailsPane/specialOffer", game.Screen());		// the promo pack
 
 		// Again on the same map: no step is paid twice, and no mode can be unlocked: the map list.
@@ -281,7 +306,7 @@ public class RaceTests : GameTest
 			Assert.Contains("resultItems" + i + "/valueLabel: " + data.racerResults[i].otherGoalCount, screen);
 		dynamic player = Array.Find((object[])data.racerResults, r => ((dynamic)r).racerID == 0);
 		Assert.True(player.cancelled);
-		Assert.InRange((int)player.otherGoalCount, 1, 7);
+		Assert.Equal(1, player.otherGoalCount);
 		Assert.Contains("variableLabel: Checkpoints", screen);
 		Assert.Contains("goalTiers/goldLabel: 8", screen);
 		Assert.DoesNotContain("Congratulations", screen);
@@ -320,43 +345,6 @@ public class RaceTests : GameTest
 		game.Step(1);
 		Assert.False(swipe.nitro || car.nitro.on);
 		Assert.True(car.nitro.FillPercent > fill);
-	}
-
-	[Fact]
-	public void TheTrackRanksByDistanceCountsLapsAndTimesTheFinish()
-	{
-		FreshGame game = Start();
-		OpenOldTown(game);
-		GoRace(game, 0, 1);
-		CloseTutorial(game);
-		dynamic track = game.Static("TrackController", "instance");
-		List<dynamic> cars = Cars(game);
-		Assert.Equal(4, cars.Count);
-		while (!Finished(game))
-		{
-			game.Step(1);
-			foreach (dynamic car in cars)
-			{
-				int ahead = 0;
-				foreach (dynamic other in cars)
-					ahead += other.finished || (!car.finished && other.distance > car.distance) ? 1 : 0;
-				if (!car.finished)
-					Assert.Equal(ahead, track.GetRacerPosition(car.id));
-				Assert.Equal(Math.Min(1, (int)(track.GetRacerProgress(car.id) * 2)), track.GetRacerDisplayLap(car.id));
-			}
-		}
-
-		dynamic results = game.Static("RaceData", "current").racerResults;
-		for (int i = 0; i < cars.Count; i++)
-		{
-			dynamic car = cars[results[i].racerID];
-			Assert.Equal(!car.finished, results[i].cancelled);
-			if (car.finished)
-				Assert.Equal(car.finishTime, results[i].time);
-			Assert.True(i == 0 || results[i].time >= results[i - 1].time);
-		}
-		float time = game.Static("Timer", "instance").time;
-		Assert.InRange((float)cars[0].finishTime, time - 1f / 30, time);
 	}
 
 	[Fact]

@@ -13,7 +13,7 @@ public class CarDetailsPrice : MonoBehaviour
 	{
 		gameObject.SetActive(true);
 		labelDisplay.text = label;
-		priceDisplay.text = PriceText(price);
+		priceDisplay.text = price.ToString();
 		timeDisplay.gameObject.SetActive(false);
 	}
 
@@ -27,14 +27,5 @@ public class CarDetailsPrice : MonoBehaviour
 	public void Hide()
 	{
 		gameObject.SetActive(false);
-	}
-
-	private static string PriceText(Price price)
-	{
-		string gold = price.Gold.ToString("N0", Helper.numberFormatter) + " Gold";
-		string vip = price.Vip + " VIP";
-		if (price.HasBothPrices())
-			return gold + " + " + vip;
-		return price.HasVipPrice() ? vip : gold;
 	}
 }

@@ -36,7 +36,7 @@ public class MapDisplay : ScrollListItem
 
 		if (!map.isUnlocked)
 		{
-			statusDisplay.text = "Locked: " + PriceText(map.costToUnlock);
+			statusDisplay.text = "Locked: " + map.costToUnlock;
 		}
 		else if (map.HasCooldown)
 		{
@@ -45,19 +45,8 @@ public class MapDisplay : ScrollListItem
 		}
 		else
 		{
-			statusDisplay.text = map.costToPlay.HasNoPrices() ? "Ready" : "Ready: " + PriceText(map.costToPlay);
+			statusDisplay.text = map.costToPlay.HasNoPrices() ? "Ready" : "Ready: " + map.costToPlay;
 		}
-	}
-
-	private static string PriceText(Price price)
-	{
-		if (price.HasNoPrices())
-			return "free";
-		string gold = price.Gold.ToString("n0", Helper.numberFormatter) + " gold";
-		string vip = price.Vip + " VIP";
-		if (price.HasBothPrices())
-			return gold + " + " + vip;
-		return price.HasGoldPrice() ? gold : vip;
 	}
 
 	private void ClickedAction()

@@ -31,4 +31,18 @@ public class Price
 	{
 		return !HasGoldPrice() && !HasVipPrice();
 	}
+
+	/// <summary>
+	/// The price as the menus show it: "1 500 Gold", "10 VIP", both joined with " + ", or "Free".
+	/// </summary>
+	public override string ToString()
+	{
+		string gold = Gold.ToString("n0", Helper.numberFormatter) + " Gold";
+		string vip = Vip + " VIP";
+		if (HasBothPrices())
+			return gold + " + " + vip;
+		if (HasVipPrice())
+			return vip;
+		return HasGoldPrice() ? gold : "Free";
+	}
 }
