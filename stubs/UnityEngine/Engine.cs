@@ -387,8 +387,7 @@ namespace UnityEngine
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			Coroutine co = new Coroutine { owner = owner };
-			co.stack.Push(routine);
+			Coroutine co = new Coroutine { owner = owner, routine = routine };
 			coroutines.Add(co);
 			Step(co);
 			return co;
@@ -404,42 +403,30 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Runs a coroutine to its next yield; a yielded enumerator runs nested first.
+		/// Runs a coroutine to its next yield.
 		/// </summary>
 		static void Step(Coroutine co)
 		{
-			while (co.stack.Count > 0)
+			bool more;
+			try
 			{
-				IEnumerator top = co.stack.Peek();
-				bool more;
-				try
-				{
-					more = top.MoveNext();
-				}
-				catch (Exception e)
-				{
-					Report(e);
-					break;
-				}
-				if (!more)
-				{
-					co.stack.Pop();
-					continue;
-				}
-				object yielded = top.Current;
-				if (yielded is IEnumerator nested)
-				{
-					co.stack.Push(nested);
-					continue;
-				}
-				co.waitingFor = yielded;
-				co.resumeFrame = Time.frameCount;
-				if (yielded is WaitForSeconds wait)
-					co.resumeTime = Time.time + wait.seconds;
+				more = co.routine.MoveNext();
+			}
+			catch (Exception e)
+			{
+				Report(e);
+				more = false;
+			}
+			if (!more)
+			{
+				co.done = true;
+				coroutines.Remove(co);
 				return;
 			}
-			co.done = true;
-			coroutines.Remove(co);
+			co.waitingFor = co.routine.Current;
+			co.resumeFrame = Time.frameCount;
+			if (co.waitingFor is WaitForSeconds wait)
+				co.resumeTime = Time.time + wait.seconds;
 		}
 
 		static void RunCoroutines()

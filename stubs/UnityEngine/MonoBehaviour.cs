@@ -57,7 +57,7 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal readonly System.Collections.Generic.Stack<IEnumerator> stack = new System.Collections.Generic.Stack<IEnumerator>();
+		internal IEnumerator routine;
 		internal object waitingFor;
 		internal float resumeTime;
 		internal int resumeFrame;
