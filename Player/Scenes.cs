@@ -171,7 +171,6 @@ public static class Scenes
 		// Each of the state buttons calls the pane's action of its name: playButton, PlayAction.
 		pane.buttons = menu.Add<CarDetailsButtons>(t, "buttons", b => ButtonObjects(b, pane, ""));
 		pane.upgradeWindow = menu.Add<CarDetailsUpgradeWindow>(t, "upgradeWindow", w => ButtonObjects(w, w, "Upgrade"));
-		pane.upgradeWindow.gameObject.SetActive(false);
 		pane.sideArrows = SceneFiller.Child("sideArrows", t);
 		pane.prevCarButton = menu.Button(pane, "CycleCarPrevAction", pane.sideArrows.transform).gameObject;
 		pane.nextCarButton = menu.Button(pane, "CycleCarNextAction", pane.sideArrows.transform).gameObject;

@@ -15,16 +15,23 @@ public class Achievement
 	public readonly string displayName;
 	public readonly int target;
 	public readonly Reward reward;
-	public int progress;
 	public bool claimed;
 
-	public Achievement(AchievementID id, Kind kind, string displayName, int target, Reward reward)
+	private readonly int[] counts;	// the manager's counters, by kind
+
+	public Achievement(int[] counts, AchievementID id, Kind kind, string displayName, int target, Reward reward)
 	{
+		this.counts = counts;
 		this.id = id;
 		this.kind = kind;
 		this.displayName = displayName;
 		this.target = target;
 		this.reward = reward;
+	}
+
+	public int progress
+	{
+		get { return counts[(int)kind]; }
 	}
 
 	public bool IsCompleted

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Holds the achievements, updates their progress and hands out their rewards together. Progress
-/// and claimed flags are saved to PlayerPrefs as "progress,claimed" pairs joined by ';'.
+/// Holds the achievements, one counter per kind that its achievements share, and hands out their
+/// rewards together. Saved to PlayerPrefs as the counters then each claimed flag, comma-separated.
 /// </summary>
 public class AchievementManager
 {
@@ -13,27 +13,29 @@ public class AchievementManager
 	public static event Action<AchievementID> AchievementCompleted;
 	public static event Action AchievementsClaimed;
 
-	public List<Achievement> achievements = new List<Achievement>
-	{
-		new Achievement(AchievementID.Trophies5, Achievement.Kind.Trophies, "Reach 5 trophies", 5, new Reward(2000, 0, 100)),
-		new Achievement(AchievementID.Trophies20, Achievement.Kind.Trophies, "Reach 20 trophies", 20, new Reward(10000, 5, 500)),
-		new Achievement(AchievementID.Trophies50, Achievement.Kind.Trophies, "Reach 50 trophies", 50, new Reward(40000, 20, 2000)),
-		new Achievement(AchievementID.NoDamageRaces1, Achievement.Kind.NoDamageRaces, "Finish a race without damage", 1, new Reward(1000, 0, 50)),
-		new Achievement(AchievementID.NoDamageRaces5, Achievement.Kind.NoDamageRaces, "Finish 5 races without damage", 5, new Reward(5000, 3, 250)),
-		new Achievement(AchievementID.NoDamageRaces20, Achievement.Kind.NoDamageRaces, "Finish 20 races without damage", 20, new Reward(20000, 10, 1000)),
-	};
+	public List<Achievement> achievements;
+
+	private readonly int[] counts = new int[2];		// by Achievement.Kind
 
 	public AchievementManager()
 	{
-		string[] saved = PlayerPrefs.GetString(saveKey, "").Split(';');
-		for (int i = 0; i < achievements.Count && i < saved.Length; i++)
+		achievements = new List<Achievement>
 		{
-			string[] fields = saved[i].Split(',');
-			if (fields.Length == 2)
-			{
-				achievements[i].progress = int.Parse(fields[0]);
-				achievements[i].claimed = fields[1] == "1";
-			}
+			new Achievement(counts, AchievementID.Trophies5, Achievement.Kind.Trophies, "Reach 5 trophies", 5, new Reward(2000, 0, 100)),
+			new Achievement(counts, AchievementID.Trophies20, Achievement.Kind.Trophies, "Reach 20 trophies", 20, new Reward(10000, 5, 500)),
+			new Achievement(counts, AchievementID.Trophies50, Achievement.Kind.Trophies, "Reach 50 trophies", 50, new Reward(40000, 20, 2000)),
+			new Achievement(counts, AchievementID.NoDamageRaces1, Achievement.Kind.NoDamageRaces, "Finish a race without damage", 1, new Reward(1000, 0, 50)),
+			new Achievement(counts, AchievementID.NoDamageRaces5, Achievement.Kind.NoDamageRaces, "Finish 5 races without damage", 5, new Reward(5000, 3, 250)),
+			new Achievement(counts, AchievementID.NoDamageRaces20, Achievement.Kind.NoDamageRaces, "Finish 20 races without damage", 20, new Reward(20000, 10, 1000)),
+		};
+
+		string[] saved = PlayerPrefs.GetString(saveKey, "").Split(',');
+		if (saved.Length == counts.Length + achievements.Count)
+		{
+			for (int k = 0; k < counts.Length; k++)
+				counts[k] = int.Parse(saved[k]);
+			for (int i = 0; i < achievements.Count; i++)
+				achievements[i].claimed = saved[counts.Length + i] == "1";
 		}
 	}
 
@@ -62,14 +64,7 @@ public class AchievementManager
 
 	public void IncrementNoDamageRaces()
 	{
-		foreach (Achievement achievement in achievements)
-		{
-			if (achievement.kind == Achievement.Kind.NoDamageRaces)
-			{
-				SetProgress(Achievement.Kind.NoDamageRaces, achievement.progress + 1);
-				return;
-			}
-		}
+		SetProgress(Achievement.Kind.NoDamageRaces, counts[(int)Achievement.Kind.NoDamageRaces] + 1);
 	}
 
 	public Reward GetTotalUnclaimedReward()
@@ -115,19 +110,16 @@ public class AchievementManager
 		return false;
 	}
 
-	// Every achievement of a kind holds the same count; AchievementCompleted fires when a target is reached.
+	// AchievementCompleted fires for each achievement of the kind whose target the new count reaches.
 	private void SetProgress(Achievement.Kind kind, int value)
 	{
+		int before = counts[(int)kind];
+		counts[(int)kind] = value;
 		foreach (Achievement achievement in achievements)
 		{
-			if (achievement.kind == kind)
+			if (achievement.kind == kind && before < achievement.target && achievement.IsCompleted && AchievementCompleted != null)
 			{
-				bool wasCompleted = achievement.IsCompleted;
-				achievement.progress = value;
-				if (!wasCompleted && achievement.IsCompleted && AchievementCompleted != null)
-				{
-					AchievementCompleted(achievement.id);
-				}
+				AchievementCompleted(achievement.id);
 			}
 		}
 		Save();
@@ -135,12 +127,12 @@ public class AchievementManager
 
 	private void Save()
 	{
-		string[] entries = new string[achievements.Count];
-		for (int i = 0; i < entries.Length; i++)
+		string save = string.Join(",", counts);
+		foreach (Achievement achievement in achievements)
 		{
-			entries[i] = achievements[i].progress + "," + (achievements[i].claimed ? "1" : "0");
+			save += achievement.claimed ? ",1" : ",0";
 		}
-		PlayerPrefs.SetString(saveKey, string.Join(";", entries));
+		PlayerPrefs.SetString(saveKey, save);
 		PlayerPrefs.Save();
 	}
 }

@@ -45,6 +45,7 @@ public class CarData : MonoBehaviour
 	private int colorIndex;
 	private int remainingHitpoints;
 	private DateTime repairEnd;
+	private DataProperty[] upgradables;
 
 	internal CarDataManager manager;
 
@@ -68,9 +69,15 @@ public class CarData : MonoBehaviour
 		get { return (int)hitPoints.CurrentValue; }
 	}
 
+	// Built on first use, once CarDataManager has set the properties.
 	private DataProperty[] Upgradables
 	{
-		get { return new DataProperty[] { dtData.accelTime, dtData.maxSpeed, nitroData.maxSpeed, nitroData.tanks }; }
+		get
+		{
+			if (upgradables == null)
+				upgradables = new DataProperty[] { dtData.accelTime, dtData.maxSpeed, nitroData.maxSpeed, nitroData.tanks };
+			return upgradables;
+		}
 	}
 
 	#region Unlock and buy
@@ -255,20 +262,20 @@ public class CarData : MonoBehaviour
 
 	public int GetCurrentPower()
 	{
-		int levels = 0;
-		foreach (DataProperty p in Upgradables)
-		{
-			levels += p.level;
-		}
-		return basePower + powerPerLevel * levels;
+		return Power(false);
 	}
 
 	public int GetMaxPower()
 	{
+		return Power(true);
+	}
+
+	private int Power(bool topLevels)
+	{
 		int levels = 0;
 		foreach (DataProperty p in Upgradables)
 		{
-			levels += p.TopLevel;
+			levels += topLevels ? p.TopLevel : p.level;
 		}
 		return basePower + powerPerLevel * levels;
 	}

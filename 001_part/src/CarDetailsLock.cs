@@ -11,19 +11,20 @@ public class CarDetailsLock : MonoBehaviour
 	public GameObject levelLock;
 	public TextMesh levelDisplay;
 
-	private int repairSeconds;
-	private int upgradeSeconds;
+	private string label;
+	private int seconds;
 
 	/// <summary>
-	/// Counts the repair down when one runs, otherwise the upgrade.
+	/// Counts the repair down when one runs, otherwise the upgrade. The pane calls again when
+	/// the shorter delay ends, so one countdown is enough.
 	/// </summary>
 	public void ShowTimeLock(int repairSeconds, int upgradeSeconds)
 	{
 		Hide();
-		this.repairSeconds = repairSeconds;
-		this.upgradeSeconds = upgradeSeconds;
+		label = repairSeconds > 0 ? "Repairing\n" : "Upgrading\n";
+		seconds = repairSeconds > 0 ? repairSeconds : upgradeSeconds;
 		timeLock.SetActive(true);
-		ShowTime();
+		Tick();
 		InvokeRepeating("Tick", 1, 1);
 	}
 
@@ -41,17 +42,10 @@ public class CarDetailsLock : MonoBehaviour
 		levelLock.SetActive(false);
 	}
 
+	// Shows the seconds left, then counts one down.
 	private void Tick()
 	{
-		repairSeconds = Mathf.Max(0, repairSeconds - 1);
-		upgradeSeconds = Mathf.Max(0, upgradeSeconds - 1);
-		ShowTime();
-	}
-
-	private void ShowTime()
-	{
-		timeDisplay.text = repairSeconds > 0
-			? "Repairing\n" + Helper.SecondsToTimeString(repairSeconds)
-			: "Upgrading\n" + Helper.SecondsToTimeString(upgradeSeconds);
+		timeDisplay.text = label + Helper.SecondsToTimeString(seconds);
+		seconds = Mathf.Max(0, seconds - 1);
 	}
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 /// The upgrade window of the car details: one row a property with its value, the next level's
 /// value and gold cost, and a button that buys that level and starts its upgrade delay.
 /// </summary>
-public class CarDetailsUpgradeWindow : MonoBehaviour
+public class CarDetailsUpgradeWindow : Window
 {
 	public TextMesh accelerationDisplay;
 	public TextMesh maxSpeedDisplay;
@@ -18,24 +18,14 @@ public class CarDetailsUpgradeWindow : MonoBehaviour
 
 	private CarData car;
 
-	public bool IsActive()
-	{
-		return gameObject.activeSelf;
-	}
-
 	public void Show(CarData car)
 	{
 		this.car = car;
-		gameObject.SetActive(true);
+		Show();
 		ShowRow("Acceleration", car.dtData.accelTime, accelerationDisplay, accelerationButton);
 		ShowRow("Max speed", car.dtData.maxSpeed, maxSpeedDisplay, maxSpeedButton);
 		ShowRow("Nitro speed", car.nitroData.maxSpeed, nitroSpeedDisplay, nitroSpeedButton);
 		ShowRow("Nitro tanks", car.nitroData.tanks, nitroTanksDisplay, nitroTanksButton);
-	}
-
-	public void Hide()
-	{
-		gameObject.SetActive(false);
 	}
 
 	private void ShowRow(string name, DataProperty property, TextMesh display, GameObject button)
@@ -88,7 +78,7 @@ public class CarDetailsUpgradeWindow : MonoBehaviour
 		Upgrade(car.nitroData.tanks);
 	}
 
-	private void CloseAction()
+	private new void CloseAction()
 	{
 		Hide();
 		MenuControl.instance.carDetailsPane.UpgradeWindowHidden();

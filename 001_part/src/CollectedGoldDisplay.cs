@@ -1,22 +1,20 @@
 using UnityEngine;
 
 /// <summary>
-/// The gold picked up on the track this race.
+/// The gold picked up on the track this race, as the race data counts it.
 /// </summary>
 public class CollectedGoldDisplay : MonoBehaviour
 {
 	public TextMesh display;
 
-	private int collected;
-
+	// The track has already added the gold to the race data.
 	public void AddCollected(int gold)
 	{
-		collected += gold;
 		Refresh();
 	}
 
 	public void Refresh()
 	{
-		display.text = collected.ToString("n0", Helper.numberFormatter);
+		display.text = RaceData.current.collectedGold.ToString("n0", Helper.numberFormatter);
 	}
 }

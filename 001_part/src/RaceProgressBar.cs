@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -8,17 +7,14 @@ public class RaceProgressBar : MonoBehaviour
 {
 	public TextMesh display;
 
-	private readonly List<int> removedRacers = new List<int>();
-
+	// The track knows which racers are out; nothing to keep here.
 	public void RemoveRacer(int racerID)
 	{
-		if (!removedRacers.Contains(racerID))
-			removedRacers.Add(racerID);
 	}
 
 	private void Update()
 	{
 		TrackController track = TrackController.instance;
-		display.text = string.Format("{0}% ({1} racing)", Mathf.FloorToInt(track.GetRacerProgress(0) * 100), track.racerCount - removedRacers.Count);
+		display.text = string.Format("{0}% ({1} racing)", Mathf.FloorToInt(track.GetRacerProgress(0) * 100), track.CarsIn());
 	}
 }

@@ -26,6 +26,7 @@ public class TrackController : MonoBehaviour
 	private RaceData data;
 	private RaceType raceType;
 	private Car[] cars;
+	private List<Car> standings;		// ranked by CompareStandings after each step's moves
 	private float referenceSpeed;
 	private float lapLength;
 	private int goldPerPickup;
@@ -47,6 +48,7 @@ public class TrackController : MonoBehaviour
 		instance = this;
 		this.data = data;
 		this.cars = cars;
+		standings = new List<Car>(cars);
 		raceType = data.raceType;
 		lapCount = data.map.lapCount;
 		racerCount = cars.Length;
@@ -70,6 +72,7 @@ public class TrackController : MonoBehaviour
 
 		goldPerPickup = Mathf.Max(1, data.map.goal.steps[0].reward.Gold / 20);
 		checkpointTimeLeft = 2 * checkpointSeconds;
+		standings.Sort(CompareStandings);
 	}
 
 	public bool ShouldShowLaps()
@@ -100,7 +103,7 @@ public class TrackController : MonoBehaviour
 	// Zero-based rank: finishers by time, then cars on track by distance, then those out (the last out first).
 	public int GetRacerPosition(int id)
 	{
-		return GetStandings().IndexOf(cars[id]);
+		return standings.IndexOf(cars[id]);
 	}
 
 	// Zero-based lap, the last lap once finished.
@@ -121,7 +124,7 @@ public class TrackController : MonoBehaviour
 	{
 		if (eliminations >= racerCount - 1)
 			return 0;
-		Car leader = GetStandings()[0];
+		Car leader = standings[0];
 		return (EliminationPoint(eliminations + 1) - leader.distance) / Mathf.Max(leader.drivetrain.speed, referenceSpeed / 2);
 	}
 
@@ -140,6 +143,7 @@ public class TrackController : MonoBehaviour
 				car.finishTime = time - (car.distance - RaceLength) / car.drivetrain.speed;
 			}
 		}
+		standings.Sort(CompareStandings);
 
 		CollectGold();
 
@@ -159,7 +163,6 @@ public class TrackController : MonoBehaviour
 	/// </summary>
 	public RaceResult[] GetResults(float time)
 	{
-		List<Car> standings = GetStandings();
 		RaceResult[] results = new RaceResult[standings.Count];
 		float lastTime = 0;
 		for (int i = 0; i < standings.Count; i++)
@@ -251,13 +254,13 @@ public class TrackController : MonoBehaviour
 
 	// racerCount - 1 elimination points, evenly spread and the last on the finish line (on a race of
 	// racerCount - 1 laps they are the lap ends): each time the leader reaches one, the last car on
-	// track is out. The last car standing wins.
+	// track is out. The last car standing wins. Putting a car out moves neither the leader nor the
+	// order of the cars still racing, so the standings are ranked again only at the end.
 	private void UpdateEliminations(float time)
 	{
-		while (eliminations < racerCount - 1 && GetStandings()[0].distance >= EliminationPoint(eliminations + 1))
+		while (eliminations < racerCount - 1 && standings[0].distance >= EliminationPoint(eliminations + 1))
 		{
 			eliminations++;
-			List<Car> standings = GetStandings();
 			Car last = standings.FindLast(car => car.IsRacing);
 			if (last != null && CarsIn() > 1)
 			{
@@ -278,6 +281,7 @@ public class TrackController : MonoBehaviour
 				}
 			}
 		}
+		standings.Sort(CompareStandings);
 	}
 
 	private float EliminationPoint(int index)
@@ -285,7 +289,7 @@ public class TrackController : MonoBehaviour
 		return RaceLength * index / (racerCount - 1);
 	}
 
-	private int CarsIn()
+	public int CarsIn()
 	{
 		int count = 0;
 		foreach (Car car in cars)
@@ -294,13 +298,6 @@ public class TrackController : MonoBehaviour
 				count++;
 		}
 		return count;
-	}
-
-	private List<Car> GetStandings()
-	{
-		List<Car> standings = new List<Car>(cars);
-		standings.Sort(CompareStandings);
-		return standings;
 	}
 
 	private static int CompareStandings(Car a, Car b)
