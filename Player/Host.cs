@@ -88,6 +88,15 @@ public static class Host
 		Frame();
 	}
 
+	/// <summary>
+	/// The device's home button (paused) or the return to the game, then a frame.
+	/// </summary>
+	public static void Pause(bool paused)
+	{
+		Engine.Pause(paused);
+		Frame();
+	}
+
 	public static string Screen()
 	{
 		return Engine.ReadScreen();

@@ -8,13 +8,13 @@ using UnityEngine;
 /// <summary>
 /// The console start: loads the game and runs it in real time (30 frames a second) while it reads
 /// commands from standard input, one a line:
-///   tap NAME [N] | drag NAME DX DY | release | back | wait SECONDS | screen | quit
+///   tap NAME [N] | drag NAME DX DY | release | back | pause | resume | wait SECONDS | screen | quit
 /// Options: --fast (wait without sleeping; env PLAYER_FAST=1), --prefs FILE (env PLAYER_PREFS,
 /// default player.prefs), --cloud FILE (env PLAYER_CLOUD, default player.cloud).
 /// </summary>
 public static class Program
 {
-	const string usage = "commands: tap NAME [N], drag NAME DX DY, release, back, wait SECONDS, screen, quit";
+	const string usage = "commands: tap NAME [N], drag NAME DX DY, release, back, pause, resume, wait SECONDS, screen, quit";
 
 	static bool fast;
 	static readonly Stopwatch clock = new Stopwatch();
@@ -86,6 +86,8 @@ public static class Program
 				case "drag": Host.Drag(w[1], Number(w[2]), Number(w[3])); break;
 				case "release": Host.Release(); break;
 				case "back": Host.Back(); break;
+				case "pause": Host.Pause(true); break;
+				case "resume": Host.Pause(false); break;
 				case "wait": Wait(Number(w[1])); break;
 				case "screen": Console.Write(Host.Screen()); break;
 				case "quit": return false;

@@ -85,6 +85,13 @@ public class CarTests : GameTest
 		Assert.Contains("carDetailsPane/carNameDisplay: Rookie", screen);
 		Assert.Contains("carDetailsPane/hitPointsBar/valueDisplay: 60/100", screen);
 		Assert.Contains("carDetailsPane/currentPowerDisplay: 100", screen);
+
+		game.Back();
+		game.Step(2);
+		game.Tap("PressedAction", 4);
+		game.Step(2);
+		game.Tap("CycleCarNextAction");		// steps from the car opened
+		Assert.Contains("carDetailsPane/carNameDisplay: Storm", game.Screen());
 		Assert.Equal(0, game.ExceptionCount);
 	}
 
@@ -228,6 +235,11 @@ public class CarTests : GameTest
 		Assert.Contains("timeLock/timeDisplay: Upgrading", screen);
 		Assert.Contains("currentPowerDisplay: 106", screen);
 		Assert.False(Details(game).upgradeWindow.accelerationButton.activeSelf);
+
+		game.Back();		// closes the window as its Close button does
+		Assert.False(Details(game).upgradeWindow.IsActive());
+		Assert.True(Details(game).sideArrows.activeSelf);
+		Assert.Contains("carDetailsPane/topBar/label: Car", game.Screen());
 		Assert.Equal(0, game.ExceptionCount);
 	}
 
@@ -259,6 +271,8 @@ public class CarTests : GameTest
 		screen = game.Screen();
 		Assert.Contains("carNameDisplay: Dart", screen);	// the first car whose top power passes 180
 		Assert.DoesNotContain("insufficientPower", screen);
+		game.Tap("CycleCarPrevAction");		// steps from the car shown
+		Assert.Contains("carNameDisplay: Rookie", game.Screen());
 
 		game.Back();
 		game.Step(2);

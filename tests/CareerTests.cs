@@ -189,7 +189,7 @@ public class CareerTests : GameTest
 		Assert.Equal(1500, game.Static("PlayerData", "Gold"));
 		Assert.False(classic.maps[2].isUnlocked);
 		Assert.True(classic.maps[0].HasCooldown);
-		game.Quit();		// uploads
+		game.Pause(true);		// the home button uploads
 
 		FreshGame install = Start("other.prefs");
 		Assert.Equal(save, install.Call("Global", "GetCloudSave"));

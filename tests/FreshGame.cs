@@ -65,6 +65,11 @@ public sealed class FreshGame
 		Host("Back");
 	}
 
+	public void Pause(bool paused)
+	{
+		Host("Pause", paused);
+	}
+
 	public string Screen()
 	{
 		return (string)Host("Screen");

@@ -60,7 +60,7 @@ public class PlayerJobTests : GameTest
 		Assert.Equal(0.75f, (float)source.volume, 3);
 
 		game.SetStatic("Options", "MusicVolume", 0.5f);
-		Assert.Equal(0.5f, (float)source.volume, 3);
+		Assert.Contains("musicController/source: " + source.clip.name + ", volume 0.5", game.Screen());
 
 		// Single player, the first chapter, mode and map, then race with the car.
 		foreach (string button in new[] { "ShowSingleAction", "ClickedAction", "ClickedAction", "ClickedAction" })

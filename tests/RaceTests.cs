@@ -150,8 +150,15 @@ public class RaceTests : GameTest
 	{
 		FreshGame game = Start();
 		GoRace(game, 0, 0);
-		CloseTutorial(game);
-		game.Step(2);
+		game.Back();		// paused over the tutorial: its end leaves the HUD and controls off
+		game.Tap("ButtonPressed");
+		game.Step(1);
+		Assert.Contains("pauseWindow/label: Paused", game.Screen());
+		Assert.False(game.Static("GameController", "instance").swipeControl.gameObject.activeInHierarchy);
+		Assert.DoesNotContain("speedDisplay", game.Screen());
+		game.Tap("ResumeAction");
+		game.Step(5.6f);
+		Assert.True(game.Static("GameController", "instance").swipeControl.gameObject.activeInHierarchy);
 		dynamic timer = game.Static("Timer", "instance");
 
 		game.Tap("PauseAction");
@@ -324,6 +331,8 @@ public class RaceTests : GameTest
 		dynamic car = Cars(game)[0];
 		float top = car.drivetrain.maxSpeed;
 		Assert.Equal(top, (float)car.drivetrain.speed);
+		int shown = int.Parse(game.Static("PlayerHUD", "instance").speedDisplay.display.text);
+		Assert.InRange(shown, (int)(top * 2) - 1, (int)(top * 2));		// the gauge reaches the speed
 
 		game.Drag("Swipe", 0, 100);		// short of 144 pixels
 		Assert.False(swipe.brake || swipe.nitro);

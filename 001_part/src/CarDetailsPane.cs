@@ -681,6 +681,7 @@ public class CarDetailsPane : Pane
 				}
 			}
 			
+			cdm.LastChosen = fittingCarData;
 			LoadCarDetails(fittingCarData);
 		}
 		else

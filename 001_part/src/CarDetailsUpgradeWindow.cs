@@ -2,9 +2,10 @@ using UnityEngine;
 
 /// <summary>
 /// The upgrade window of the car details: one row a property with its value, the next level's
-/// value and gold cost, and a button that buys that level and starts its upgrade delay.
+/// value and gold cost, and a button that buys that level and starts its upgrade delay. While open
+/// it takes the back key, which closes it as its Close button does.
 /// </summary>
-public class CarDetailsUpgradeWindow : Window
+public class CarDetailsUpgradeWindow : Window, IEscapeBackable
 {
 	public TextMesh accelerationDisplay;
 	public TextMesh maxSpeedDisplay;
@@ -76,6 +77,21 @@ public class CarDetailsUpgradeWindow : Window
 	private void UpgradeNitroTanksAction()
 	{
 		Upgrade(car.nitroData.tanks);
+	}
+
+	private void OnEnable()
+	{
+		EscapeButtonHandler.Register(this);
+	}
+
+	private void OnDisable()
+	{
+		EscapeButtonHandler.Deregister(this);
+	}
+
+	public void EscapeButtonAction()
+	{
+		CloseAction();
 	}
 
 	private new void CloseAction()

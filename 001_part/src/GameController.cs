@@ -73,7 +73,7 @@ public class GameController : MonoBehaviour, IEscapeBackable
 	{
 		PlayerPrefs.SetInt(tutorialShownKey, 1);
 		PlayerPrefs.Save();
-		uiControl.ToggleButtonsAndHUD(true);
+		uiControl.ToggleButtonsAndHUD(!isPaused);	// a pause during the tutorial keeps them off until resumed
 		StartCountdown();
 	}
 

@@ -368,6 +368,7 @@ public class MenuControl : MonoBehaviour, IEscapeBackable
     {
         Debug.Log("+++ ShowCar Details");
         chosenCar = car;
+        carDatas.LastChosen = car;
         carDetailsPane.LoadCarDetails(chosenCar, CarDetailFlow.Garage);
         carDetailsPane.ClearPromo();
         ShowPane(PaneType.CarDetails);

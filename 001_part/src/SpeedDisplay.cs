@@ -32,9 +32,7 @@ public class SpeedDisplay : MonoBehaviour
 	public void Refresh()
 	{
 		currentSpeed = target.GetDisplaySpeed() * speedFactor; 
-		// Truncating to int before storing means that at low frame rates the smoothing can stall
-		// one unit short of the target.
-		float fSpeed = (int)Mathf.Lerp(lastSpeed, currentSpeed, Time.deltaTime * 2);
+		float fSpeed = Mathf.Lerp(lastSpeed, currentSpeed, Time.deltaTime * 2);
 
 		lastSpeed = fSpeed;
 		display.text = ((int)fSpeed).ToString();

@@ -70,7 +70,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// One line per active TextMesh with text: its object's path, then the text.
+		/// One line per active TextMesh with text: its object's path, then the text; and one per playing
+		/// AudioSource: its object's path, its clip and its volume.
 		/// </summary>
 		public static string ReadScreen()
 		{
@@ -84,6 +85,10 @@ namespace UnityEngine
 					TextMesh t = c as TextMesh;
 					if (t != null && !string.IsNullOrEmpty(t.text))
 						sb.Append(PathOf(go.transform)).Append(": ").Append(t.text.Replace("\n", "\\n")).Append('\n');
+					AudioSource a = c as AudioSource;
+					if (a != null && a.isPlaying)
+						sb.Append(PathOf(go.transform)).Append(": ").Append(a.clip.name).Append(", volume ")
+							.Append(a.volume.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture)).Append('\n');
 				}
 			}
 			return sb.ToString();

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: drawing, camera, animation and audio parts. Nothing is drawn or
-// played; each holds its values, and the screen is read as text from the active TextMeshes.
+// played; each holds its values, and the screen is read as text from the active TextMeshes and the
+// playing AudioSources.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -124,16 +125,21 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1;
-		public bool isPlaying { get; private set; }
+		float endTime;		// a clip plays in real time until its length has passed
+
+		public bool isPlaying
+		{
+			get { return clip != null && Time.unscaledTime < endTime; }
+		}
 
 		public void Play()
 		{
-			isPlaying = clip != null;
+			endTime = clip != null ? Time.unscaledTime + clip.length : 0;
 		}
 
 		public void Stop()
 		{
-			isPlaying = false;
+			endTime = 0;
 		}
 	}
 }
