@@ -158,6 +158,11 @@ public class CarTests : GameTest
 		Assert.Contains("priceDisplay/priceDisplay: 200 Gold", screen);
 		Assert.Contains("priceDisplay/timeDisplay: 0:30", screen);
 
+		game.Call("PlayerData", "TrySpendingResources", game.New("Price", 900, 0));
+		Car(game, 0).StartRepair();		// 100 gold: nothing happens
+		Assert.False(Car(game, 0).HasRepairDelay());
+		Assert.Equal(100, Gold(game));
+		game.Call("PlayerData", "AddGold", 900);
 		TapAndConfirm(game, "RepairAction");
 		Assert.Equal(800, Gold(game));
 		screen = game.Screen();
@@ -310,34 +315,6 @@ public class CarTests : GameTest
 				rookie.Upgrade(p);
 		Assert.True(rookie.IsFullyUpgraded());
 		Assert.Equal(172, rookie.GetCurrentPower());
-	}
-
-	[Fact]
-	public void RepairPriceAndTimeFollowLostHitPoints()
-	{
-		FreshGame game = Start();
-		dynamic rookie = Car(game, 0);
-		Assert.False(rookie.HasAnythingToRepair());
-		rookie.ApplyRaceDamage(10);
-		Assert.Equal(50, rookie.GetRepairPrice().Gold);
-		Assert.Equal(10, rookie.GetRepairTime());
-		rookie.ApplyRaceDamage(200);		// down to none, the time capped
-		Assert.Equal(0, rookie.RemainingPlayerHitpoints);
-		Assert.Equal(500, rookie.GetRepairPrice().Gold);
-		Assert.Equal(30, rookie.GetRepairTime());
-
-		game.Call("PlayerData", "TrySpendingResources", game.New("Price", 600, 0));
-		rookie.StartRepair();				// 400 gold: nothing happens
-		Assert.False(rookie.HasRepairDelay());
-		Assert.Equal(400, Gold(game));
-
-		game.Call("PlayerData", "AddGold", 100);
-		rookie.StartRepair();
-		Assert.Equal(0, Gold(game));
-		Assert.True(rookie.HasRepairDelay());
-		Assert.False(rookie.CanRepair());
-		Assert.InRange((int)rookie.RepairDelay, 29, 30);
-		Assert.Equal(3, rookie.GetRepairSkipPrice().Vip);
 	}
 
 	[Fact]

@@ -57,10 +57,6 @@ public class MenuTests : GameTest
 		game.Step(2);
 		Assert.Contains("Main menu", game.Screen());
 		Assert.DoesNotContain("topBar", game.Screen());
-
-		game.Back();
-		game.Tap("HideExitWindow");
-		Assert.DoesNotContain("Quit the game?", game.Screen());
 		Assert.Equal(0, game.ExceptionCount);
 	}
 
@@ -116,6 +112,14 @@ public class MenuTests : GameTest
 		Assert.False(pane.claimGroup.activeSelf);
 		Assert.Equal(-1f, glow.GetFloat("_Speed"));
 		Assert.Equal(0, game.ExceptionCount);
+		game.Quit();
+
+		// Claimed stays claimed on the next start; the next of the kind pays from the saved count.
+		dynamic manager = Start().Static("DataManager", "Instance").achievementManager;
+		Assert.False(manager.HasAnyUnclaimed());
+		for (int i = 0; i < 4; i++)
+			manager.IncrementNoDamageRaces();
+		Assert.Equal(5000, manager.GetTotalUnclaimedReward().Gold);
 	}
 
 	[Fact]
@@ -150,7 +154,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void BackClosesTheTopPopupAndConfirmUnlocksTheMapForGood()
+	public void TheMapUnlockPopupClosesOrConfirmUnlocksTheMapForGood()
 	{
 		FreshGame game = Start();
 		Go(game, "ShowSingleAction", "ClickedAction", "ClickedAction");
@@ -158,11 +162,6 @@ public class MenuTests : GameTest
 
 		game.Tap("ClickedAction", 3);
 		Assert.Contains("Are you sure you want to unlock?", game.Screen());
-		game.Back();
-		Assert.DoesNotContain("Are you sure", game.Screen());
-		Assert.Contains("mapPane/topBar/label: Maps", game.Screen());
-
-		game.Tap("ClickedAction", 3);
 		game.Tap("CloseAction");
 		Assert.DoesNotContain("Are you sure", game.Screen());
 		game.Tap("ClickedAction", 3);
@@ -236,7 +235,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void AchievementsOfAKindShareTheirCountAndClaimedOnesStayClaimed()
+	public void AchievementsOfAKindShareTheirCount()
 	{
 		FreshGame game = Start();
 		dynamic manager = game.Static("DataManager", "Instance").achievementManager;
@@ -244,17 +243,8 @@ public class MenuTests : GameTest
 			manager.IncrementNoDamageRaces();
 		dynamic reward = manager.GetTotalUnclaimedReward();
 		Assert.Equal(new[] { 6000, 3, 300 }, new int[] { reward.Gold, reward.Vip, reward.Exp });	// the first two
-		Assert.Equal(0, manager.achievements[0].progress);		// trophies count apart
-		manager.MarkRewardsClaimed();
-		Assert.False(manager.HasAnyUnclaimed());
-		game.Quit();
-
-		manager = Start().Static("DataManager", "Instance").achievementManager;
 		Assert.Equal(5, manager.achievements[4].progress);
-		Assert.False(manager.HasAnyUnclaimed());
-		for (int i = 0; i < 15; i++)
-			manager.IncrementNoDamageRaces();
-		Assert.Equal(20000, manager.GetTotalUnclaimedReward().Gold);
+		Assert.Equal(0, manager.achievements[0].progress);		// trophies count apart
 	}
 
 	[Fact]

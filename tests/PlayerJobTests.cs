@@ -85,6 +85,9 @@ public class PlayerJobTests : GameTest
 		Assert.Contains("MenuControl/exitWindow/label: Quit the game?", game.Screen());
 		game.Back();
 		Assert.DoesNotContain("Quit the game?", game.Screen());
+		game.Back();
+		game.Tap("HideExitWindow");
+		Assert.DoesNotContain("Quit the game?", game.Screen());
 
 		game.Back();
 		game.Tap("QuitAction");

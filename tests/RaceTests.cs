@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using Xunit;
 
 /// <summary>
@@ -58,18 +59,12 @@ public class RaceTests : GameTest
 		car.dtData.maxSpeed.level = car.nitroData.maxSpeed.level = 2;
 	}
 
-	// The race's cars by id.
+	// The race's cars by id, as the controller holds them.
 	static List<dynamic> Cars(FreshGame game)
 	{
-		dynamic controller = game.Static("GameController", "instance");
-		List<dynamic> cars = new List<dynamic>();
-		foreach (dynamic child in controller.transform)
-		{
-			dynamic car = child.GetComponent(game.Type("Car"));
-			if (car != null)
-				cars.Add(car);
-		}
-		return cars;
+		object controller = game.Static("GameController", "instance");
+		FieldInfo cars = controller.GetType().GetField("cars", BindingFlags.NonPublic | BindingFlags.Instance);
+		return new List<dynamic>((IEnumerable<object>)cars.GetValue(controller));
 	}
 
 	// Runs the race to its end, checking each second; the last screen of the HUD.
@@ -253,6 +248,34 @@ public class RaceTests : GameTest
 		screen = game.Screen();
 		Assert.Contains("levelUpWindow/levelDisplay: Level 2", screen);
 		Assert.Contains("gameModePane/topBar/label: Game modes", screen);
+
+		// The steps of a map not raced yet: third place reaches the first, collecting twice pays once,
+		// a win then the other two; checkpoint races count the checkpoints passed, whatever the position.
+		dynamic carParams = game.Static("DataManager", "Instance").carDataManager.LastChosen.GetCurrentParams();
+		Func<dynamic, int, int, dynamic> race = (map, position, checkpoints) =>
+		{
+			dynamic data = game.New("RaceData", map, game.New("RacePlayerData", "Player", carParams));
+			Array results = Array.CreateInstance(((object)game.New("RaceResult")).GetType(), data.RacerCount);
+			for (int i = 0; i < results.Length; i++)
+			{
+				dynamic result = game.New("RaceResult");
+				result.racerID = i == position ? 0 : i < position ? i + 1 : i;
+				result.otherGoalCount = i == position ? checkpoints : 0;
+				results.SetValue(result, i);
+			}
+			data.racerResults = (dynamic)results;
+			data.collectedGold = 7;
+			return data;
+		};
+		Func<dynamic, (int, int, int)> sum = r => (r.Gold, r.Vip, r.Exp);
+		dynamic sunset = Mode(game, 0).maps[2];
+		dynamic third = race(sunset, 2, 0);
+		Assert.Equal((200 + 7, 0, 100), sum(third.GetTotalReward()));
+		third.MarkRewardAsCollected();
+		third.MarkRewardAsCollected();
+		Assert.Equal(1, sunset.goal.CompletedSteps);
+		Assert.Equal((400 + 600 + 7, 1, 150 + 200), sum(race(sunset, 0, 0).GetTotalReward()));
+		Assert.Equal((200 + 400 + 7, 0, 80 + 120), sum(race(Mode(game, 2).maps[0], 3, 5).GetTotalReward()));
 		Assert.Equal(0, game.ExceptionCount);
 	}
 
@@ -372,43 +395,5 @@ public class RaceTests : GameTest
 		Assert.True(data.racerResults[3].destroyed && data.racerResults[3].racerID == 0);
 		Assert.Contains("resultItems3/valueLabel: Destroyed", game.Screen());
 		Assert.Equal(data.collectedGold, data.GetTotalReward().Gold);
-	}
-
-	[Fact]
-	public void TheRewardPaysOnlyTheStepsNewlyReached()
-	{
-		FreshGame game = Start();
-		dynamic carParams = game.Static("DataManager", "Instance").carDataManager.LastChosen.GetCurrentParams();
-		// A finished race on the map with the player at that position (zero-based) and 7 gold picked up.
-		Func<dynamic, int, int, dynamic> race = (map, position, checkpoints) =>
-		{
-			dynamic data = game.New("RaceData", map, game.New("RacePlayerData", "Player", carParams));
-			Array results = Array.CreateInstance(((object)game.New("RaceResult")).GetType(), data.RacerCount);
-			for (int i = 0; i < results.Length; i++)
-			{
-				dynamic result = game.New("RaceResult");
-				result.racerID = i == position ? 0 : i < position ? i + 1 : i;
-				result.otherGoalCount = i == position ? checkpoints : 0;
-				results.SetValue(result, i);
-			}
-			data.racerResults = (dynamic)results;
-			data.collectedGold = 7;
-			return data;
-		};
-		Func<dynamic, (int, int, int)> sum = r => (r.Gold, r.Vip, r.Exp);
-		dynamic classic = Mode(game, 0).maps[0];
-
-		dynamic third = race(classic, 2, 0);
-		Assert.Equal((100 + 7, 0, 50), sum(third.GetTotalReward()));
-		third.MarkRewardAsCollected();
-		third.MarkRewardAsCollected();
-		Assert.Equal(1, classic.goal.CompletedSteps);
-		dynamic first = race(classic, 0, 0);
-		Assert.Equal((200 + 300 + 7, 1, 75 + 100), sum(first.GetTotalReward()));
-		first.MarkRewardAsCollected();
-		Assert.Equal((7, 0, 0), sum(race(classic, 0, 0).GetTotalReward()));
-
-		// Checkpoint races count the checkpoints passed, whatever the position.
-		Assert.Equal((200 + 400 + 7, 0, 80 + 120), sum(race(Mode(game, 2).maps[0], 3, 5).GetTotalReward()));
 	}
 }

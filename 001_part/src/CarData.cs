@@ -20,10 +20,10 @@ public class CarData : MonoBehaviour
 		public DataProperty tanks;
 	}
 
-	const int UpgradeSeconds = 10;
-	const int RepairGoldPerPoint = 5;
-	const int MaxRepairSeconds = 30;
-	const int SkipSecondsPerVip = 10;
+	const int upgradeSeconds = 10;
+	const int repairGoldPerPoint = 5;
+	const int maxRepairSeconds = 30;
+	const int skipSecondsPerVip = 10;
 
 	public CarModel model;
 	public string displayName;
@@ -150,15 +150,15 @@ public class CarData : MonoBehaviour
 
 	public Price GetRepairPrice()
 	{
-		return new Price((MaxHitpoints - remainingHitpoints) * RepairGoldPerPoint, 0);
+		return new Price((MaxHitpoints - remainingHitpoints) * repairGoldPerPoint, 0);
 	}
 
 	/// <summary>
-	/// One second a lost hit point, at most MaxRepairSeconds.
+	/// One second a lost hit point, at most maxRepairSeconds.
 	/// </summary>
 	public int GetRepairTime()
 	{
-		return Mathf.Min(MaxRepairSeconds, MaxHitpoints - remainingHitpoints);
+		return Mathf.Min(maxRepairSeconds, MaxHitpoints - remainingHitpoints);
 	}
 
 	/// <summary>
@@ -191,11 +191,11 @@ public class CarData : MonoBehaviour
 	}
 
 	/// <summary>
-	/// One VIP for every started SkipSecondsPerVip seconds left.
+	/// One VIP for every started skipSecondsPerVip seconds left.
 	/// </summary>
 	public Price GetRepairSkipPrice()
 	{
-		return new Price(0, Mathf.Max(1, (RepairDelay + SkipSecondsPerVip - 1) / SkipSecondsPerVip));
+		return new Price(0, Mathf.Max(1, (RepairDelay + skipSecondsPerVip - 1) / skipSecondsPerVip));
 	}
 
 	#endregion
@@ -208,7 +208,7 @@ public class CarData : MonoBehaviour
 	public void Upgrade(DataProperty property)
 	{
 		property.level++;
-		property.upgradeEnd = DateTime.UtcNow.AddSeconds(UpgradeSeconds);
+		property.upgradeEnd = DateTime.UtcNow.AddSeconds(upgradeSeconds);
 		manager.Save();
 	}
 
@@ -353,13 +353,13 @@ public class CarData : MonoBehaviour
 		isOwned = Field(f, 0) == 1;
 		isUnlocked = Field(f, 1) == 1;
 		isNew = Field(f, 2) == 1;
-		colorIndex = (int)Field(f, 3) % colors.Length;
+		colorIndex = (int)Field(f, 3);
 		remainingHitpoints = f.Length > 4 ? (int)Field(f, 4) : MaxHitpoints;
 		repairEnd = new DateTime(Field(f, 5), DateTimeKind.Utc);
 		DataProperty[] props = Upgradables;
 		for (int i = 0; i < props.Length; i++)
 		{
-			props[i].level = Mathf.Clamp((int)Field(f, 6 + i * 2), 0, props[i].TopLevel);
+			props[i].level = (int)Field(f, 6 + i * 2);
 			props[i].upgradeEnd = new DateTime(Field(f, 7 + i * 2), DateTimeKind.Utc);
 		}
 	}

@@ -183,9 +183,7 @@ public class CarDataManager
 	public void LoadFromString(string s)
 	{
 		string[] parts = s.Split(';');
-		int index;
-		int.TryParse(parts[0], out index);
-		lastChosen = Mathf.Clamp(index, 0, Count - 1);
+		lastChosen = int.Parse(parts[0]);
 		for (int i = 0; i < Count; i++)
 		{
 			datas[i].LoadFromString(i + 1 < parts.Length ? parts[i + 1] : "");

@@ -26,9 +26,6 @@ public class PromoPackManager
 	{
 		shown = new bool[packs.Length];
 		LoadFromString(PlayerPrefs.GetString(saveKey, ""));
-
-		// A static handler, added once however many managers are made, acts for DataManager's.
-		StoreManager.ItemPurchasedEvent -= ItemPurchased;
 		StoreManager.ItemPurchasedEvent += ItemPurchased;
 	}
 

@@ -8,14 +8,6 @@ public class ShopDisplay : MonoBehaviour, IIntButtonReceiver
 	public StoreItemID type;
 	public TextMesh priceDisplay;
 
-	private void Awake()
-	{
-		foreach (RollerIntButton button in GetComponentsInChildren<RollerIntButton>(true))
-		{
-			button.receiver = this;
-		}
-	}
-
 	public void SetPrice(string price)
 	{
 		priceDisplay.text = price;

@@ -9,7 +9,7 @@ namespace MoPubLib
 {
 	public class iTween : MonoBehaviour
 	{
-		public enum EaseType { linear, easeOutBack, easeInBack, easeInCubic, easeInQuint, easeOutSine, easeInSine, easeInOutSine }
+		public enum EaseType { easeOutBack, easeInBack, easeInCubic, easeInQuint, easeOutSine, easeInSine, easeInOutSine }
 		public enum LoopType { none, pingPong }
 
 		private enum Kind { Move, Scale, Rotate, Tint }

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: components, behaviours and the transform hierarchy.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -28,11 +27,6 @@ namespace UnityEngine
 		public Renderer renderer
 		{
 			get { return go.GetComponent<Renderer>(); }
-		}
-
-		public Component GetComponent(Type type)
-		{
-			return go.GetComponent(type);
 		}
 
 		public T GetComponent<T>()
@@ -72,7 +66,6 @@ namespace UnityEngine
 
 	public enum Space
 	{
-		World,
 		Self
 	}
 

@@ -50,7 +50,7 @@ namespace UnityEngine
 
 		public bool HasProperty(string propertyName)
 		{
-			return propertyName == "_Color" || floats.ContainsKey(propertyName);
+			return floats.ContainsKey(propertyName);
 		}
 	}
 

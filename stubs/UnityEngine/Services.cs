@@ -20,15 +20,12 @@ namespace UnityEngine
 	public enum ThreadPriority
 	{
 		Low,
-		BelowNormal,
-		Normal,
-		High
+		Normal
 	}
 
 	public enum NetworkReachability
 	{
 		NotReachable,
-		ReachableViaCarrierDataNetwork,
 		ReachableViaLocalAreaNetwork
 	}
 
