@@ -75,6 +75,7 @@ public class CarTests : GameTest
 		}
 		Assert.Contains("CarTimeLock(Clone)/label: Repairing", screen);
 		Assert.Contains("CarTimeLock(Clone)/label: Upgrading", screen);
+		Assert.DoesNotContain("CarTimeLock(Clone)/display: 0:01", screen);	// the upgrade's own countdown
 
 		game.Tap("PressedAction", 2);		// a car under repair cannot be opened
 		game.Step(2);
@@ -209,7 +210,7 @@ public class CarTests : GameTest
 		Assert.False(pane.sideArrows.activeSelf);
 		float angle = pane.carShowcase.rotator.localEulerAngles.y;
 
-		game.Drag("Showcase", 300, 0);
+		game.Drag("Showcase", 60, 0);		// 12 pixels a frame, each within the deadzone
 		game.Release();
 		game.Step(1);
 		Assert.NotEqual(angle, (float)pane.carShowcase.rotator.localEulerAngles.y, 1);

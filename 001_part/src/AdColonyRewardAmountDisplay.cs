@@ -28,7 +28,7 @@ public class AdColonyRewardAmountDisplay : MonoBehaviour
     public void SetRewardAmount(int amount)
     {
         if (null != display) {
-            display.text = AdColonyRewardAmountDisplay.VIDEO_REWARD_AMOUNT.ToString();
+            display.text = amount.ToString();
         }      
     }
 }

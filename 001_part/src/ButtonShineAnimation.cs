@@ -17,7 +17,9 @@ public class ButtonShineAnimation : MonoBehaviour
 	{
 		if (!gameObject.activeInHierarchy) return;
 
-		matBefore = display.sharedMaterial;
+		// A shine still running keeps the material it started from and drops its own.
+		if (display.sharedMaterial == mat) Destroy(mat);
+		else matBefore = display.sharedMaterial;
 		mat = new Material(ProjectMaterials.spriteShine);
 		display.material = mat;
 		mat.SetFloat("_Progress", 1.4f);
@@ -49,5 +51,6 @@ public class ButtonShineAnimation : MonoBehaviour
 	{
 		enabled = false;
 		display.material = matBefore;
+		Destroy(mat);
 	}
 }

@@ -106,7 +106,7 @@ public class GameModePane : Pane
 		for (int i=0; i<displays.Length; i++)
 		{
 			GameModeDisplay newGameModeDisplay = GameModeDisplay.Create();
-			newGameModeDisplay.Load(this, parentChapter.gameModes[i], scrollList, true);
+			newGameModeDisplay.Load(this, parentChapter.gameModes[i], scrollList, refresh);
 			
 			scrollList.AddElement(newGameModeDisplay.transform);
 			displays[i] = newGameModeDisplay;

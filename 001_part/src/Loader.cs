@@ -117,7 +117,7 @@ public class Loader : MonoBehaviour
 
     void Update()
     {
-        loadingQuad.Rotate(0, 0, loadingSpeed);
+        loadingQuad.Rotate(0, 0, loadingSpeed * Time.deltaTime);
     }
 
     #region Utility

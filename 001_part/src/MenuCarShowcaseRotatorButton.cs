@@ -6,6 +6,7 @@ public class MenuCarShowcaseRotatorButton : Touchable
 	public CarDetailsPane detailsPane;
 
 	private Vector2 lastInput;
+	private Vector2 downInput;
 	
 	private float pressedTime;
 	private bool hasLeftDeadzone;
@@ -24,6 +25,7 @@ public class MenuCarShowcaseRotatorButton : Touchable
 	{
 		showcase.StartRotating();
 		lastInput = Input.mousePosition;
+		downInput = lastInput;
 		pressedTime = Time.time;
 		hasLeftDeadzone = false;
 	}
@@ -35,7 +37,9 @@ public class MenuCarShowcaseRotatorButton : Touchable
 		Vector2 normalizedDelta = new Vector2(delta.x / Screen.width, delta.y / Screen.height);
 		showcase.Rotate(normalizedDelta);
 
-		if (!hasLeftDeadzone && normalizedDelta.sqrMagnitude > deadzoneLength)
+		// The deadzone counts from touch-down, so a slow drag leaves it too.
+		Vector2 fromDown = lastInput - downInput;
+		if (!hasLeftDeadzone && new Vector2(fromDown.x / Screen.width, fromDown.y / Screen.height).sqrMagnitude > deadzoneLength)
 		{
 			hasLeftDeadzone = true;
 		}
