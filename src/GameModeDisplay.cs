@@ -118,7 +118,7 @@ public class GameModeDisplay : ScrollListItem
 				iTween.ScaleTo(gameObject, iTween.Hash("scale", transform.localScale, "time", 0.1f, "delay", 0.31f,
 					"easetype", iTween.EaseType.easeInSine));
 
-				this.Invoke(new MonoBehExtensions.Task(ShineButtons), 0.25f);
+				this.Invoke(ShineButtons, 0.25f);
 			}
 		}
 	}
@@ -131,13 +131,13 @@ public class GameModeDisplay : ScrollListItem
 			// completion lock.
 			if (data.levelToUnlock > 0)
 			{
-				LevelLockOverlay overlay = LevelLockOverlay.Create(lockPrefabName, transform, default(Vector3));
+				LevelLockOverlay overlay = LevelLockOverlay.Create(lockPrefabName, transform);
 				overlay.SetLevel(data.levelToUnlock);
 				lockOverlay = overlay;
 			}
 			else
 			{
-				CompletionLockOverlay overlay = CompletionLockOverlay.Create(completionLockPrefabName, transform, default(Vector3));
+				CompletionLockOverlay overlay = CompletionLockOverlay.Create(completionLockPrefabName, transform);
 				overlay.SetCompletion(data.previousCompletionToUnlock);
 				lockOverlay = overlay;
 			}
@@ -149,12 +149,12 @@ public class GameModeDisplay : ScrollListItem
 		if (price.HasVipPrice())
 		{
 			priceIconDisplay.sprite = SpriteManager.Instance.menuVipLight;
-			priceDisplay.text = "" + (int) price.Vip;
+			priceDisplay.text = "" + price.Vip;
 		}
 		else if (price.HasGoldPrice())
 		{
 			priceIconDisplay.sprite = SpriteManager.Instance.menuGoldLight;
-			priceDisplay.text = "" + (int) price.Gold;
+			priceDisplay.text = "" + price.Gold;
 		}
 	}
 

@@ -33,7 +33,7 @@ public class GarageCarDisplay : ScrollListItem
 
 		if (!lockOverlay)
 		{
-			lockOverlay = TimeLockOverlay.Create(lockPrefabPath, transform, default(Vector3));
+			lockOverlay = TimeLockOverlay.Create(lockPrefabPath, transform);
 			lockOverlay.Hide();
 		}
 
@@ -62,7 +62,7 @@ public class GarageCarDisplay : ScrollListItem
 				canBeChosen = false;
 				lockOverlay.label.text = "Repairing";
 				lockOverlay.Countdown(data.RepairDelay);
-				this.Invoke(new MonoBehExtensions.Task(CountdownFinished), data.RepairDelay);
+				this.Invoke(CountdownFinished, data.RepairDelay);
 				SetStatus(CarReadyStatus.NotReady);
 			}
 			else if (data.HasUpgradeDelay())
@@ -70,7 +70,7 @@ public class GarageCarDisplay : ScrollListItem
 				canBeChosen = false;
 				lockOverlay.label.text = "Upgrading";
 				lockOverlay.Countdown(data.LongestUpgradeDelay);
-				this.Invoke(new MonoBehExtensions.Task(CountdownFinished), data.LongestUpgradeDelay);
+				this.Invoke(CountdownFinished, data.LongestUpgradeDelay);
 				SetStatus(CarReadyStatus.NotReady);
 			}
 			else
@@ -96,8 +96,7 @@ public class GarageCarDisplay : ScrollListItem
 
 	private void LoadPic()
 	{
-		Sprite pic = SpriteManager.Instance.GetCarSprite(data.model);
-		picRenderer.sprite = pic;
+		picRenderer.sprite = SpriteManager.Instance.GetCarSprite(data.model);
 	}
 
 	private void TogglePicGrayscale(bool enable)

@@ -48,12 +48,10 @@ public static class Global
 	{
 		// Fields are pipe-separated, so no sub-save may contain '|' or the split on load shifts
 		// every field.
-		var str = PlayerData.GetSaveString() + '|' + 
-			DataManager.Instance.chapterDataManager.GetSaveString()	 + '|' +
-			DataManager.Instance.carDataManager.GetSaveString() + '|' +
+		return PlayerData.GetSaveString() + saveSeparator +
+			DataManager.Instance.chapterDataManager.GetSaveString() + saveSeparator +
+			DataManager.Instance.carDataManager.GetSaveString() + saveSeparator +
 			DataManager.Instance.promoPackManager.GetSaveString();
-
-		return str;
 	}
 
 	// Adopts the loaded string from the cloud.

@@ -146,13 +146,12 @@ public class MenuControl : MonoBehaviour, IEscapeBackable
     /// </summary>
     public void ShowPane(PaneType paneToShow, bool canBackToPrevious = true)
     {
-        Pane topPane = paneStack.Peek();
-        Pane paneToHide = topPane;
+        Pane paneToHide = paneStack.Peek();
         Pane newTopPane = panes[paneToShow];
         if (paneToHide != newTopPane)
         {
             // With canBackToPrevious false the current pane is replaced, so back skips it.
-            if (canBackToPrevious == false) paneStack.Pop();
+            if (!canBackToPrevious) paneStack.Pop();
             // Avoids pushing a pane that is already directly below, which would make back return
             // to the same pane.
             if (paneStack.Peek().type != paneToShow) paneStack.Push(newTopPane);

@@ -9,7 +9,7 @@ public class WrongWayDisplay : MonoBehaviour
 	{
 		// Toggles alpha once per second after a one-second delay; the blinking continues while the
 		// object is inactive, and resumes when it is re-enabled.
-		this.InvokeRepeating(new MonoBehExtensions.Task(this.Tick), 1f, 1f);
+		this.InvokeRepeating(Tick, 1f, 1f);
 	}
 
 	// Tracks when to blink the indicator.
