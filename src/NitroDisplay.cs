@@ -61,44 +61,44 @@ public class NitroDisplay : MonoBehaviour
 		if (target.on)
 		{
 			// Play a special fx when nitro is activated.
-			foreach (var r in barMats)
+			foreach (var barMat in barMats)
 			{
-				if (r.HasProperty("_ColorAmp"))
+				if (barMat.HasProperty("_ColorAmp"))
 				{
-					r.SetFloat("_ColorAmp", 1.3f);
-					var scale = r.mainTextureScale;
-					scale.x = tankCount;
-					r.mainTextureScale = scale;
+					barMat.SetFloat("_ColorAmp", 1.3f);
+					var textureScale = barMat.mainTextureScale;
+					textureScale.x = tankCount;
+					barMat.mainTextureScale = textureScale;
 				}
 			}
 		}
 		else if (target.FillPercent > 0.99f)
 		{
 			// Make the progress bar blink when it's full.
-			foreach (var r in barMats)
+			foreach (var barMat in barMats)
 			{
-				if (r.HasProperty("_ColorAmp"))
+				if (barMat.HasProperty("_ColorAmp"))
 				{
 					// Oscillates between 1.0 and 1.2 at 10 radians per second.
 					float amp = 1 + (Mathf.Sin(Time.time * 10) + 1) / 10;
-					r.SetFloat("_ColorAmp", amp);
-					var scale = r.mainTextureScale;
-					scale.x = tankCount;
-					r.mainTextureScale = scale;
+					barMat.SetFloat("_ColorAmp", amp);
+					var textureScale = barMat.mainTextureScale;
+					textureScale.x = tankCount;
+					barMat.mainTextureScale = textureScale;
 				}
 			}
 		}
 		else
 		{
 			// No special fx, revert to normal.
-			foreach (var r in barMats)
+			foreach (var barMat in barMats)
 			{
-				if (r.HasProperty("_ColorAmp"))
+				if (barMat.HasProperty("_ColorAmp"))
 				{
-					r.SetFloat("_ColorAmp", 1);
-					var scale = r.mainTextureScale;
-					scale.x = tankCount;
-					r.mainTextureScale = scale;
+					barMat.SetFloat("_ColorAmp", 1);
+					var textureScale = barMat.mainTextureScale;
+					textureScale.x = tankCount;
+					barMat.mainTextureScale = textureScale;
 				}
 			}
 		}
@@ -118,20 +118,20 @@ public class NitroDisplay : MonoBehaviour
 		tankCount = target.TankCount;
 
 		// Scale and place the different bar objects.
-		foreach (var r in bars)
+		foreach (var bar in bars)
 		{
-			var s = r.localScale;
-			r.localScale = new Vector3(s.y * tankCount, s.y, s.z);
-			r.SetLocalPositionY(s.y * tankCount / 2);
+			var s = bar.localScale;
+			bar.localScale = new Vector3(s.y * tankCount, s.y, s.z);
+			bar.SetLocalPositionY(s.y * tankCount / 2);
 		}
 
 		// Rescale the textures of the different bar materials.
-		foreach (var r in barMats)
+		foreach (var barMat in barMats)
 		{
-			r.SetFloat("_Scale", 4f / scale / tankCount);
-			var textureScale = r.mainTextureScale;
+			barMat.SetFloat("_Scale", 4f / scale / tankCount);
+			var textureScale = barMat.mainTextureScale;
 			textureScale.x = tankCount;
-			r.mainTextureScale = textureScale;
+			barMat.mainTextureScale = textureScale;
 		}
 
 		tankWidth = 1 - tankPadding * 2;

@@ -171,18 +171,18 @@ public static class Options
 	{
 		musicVolume = defaultMusicVolume;
 		soundVolume = defaultSoundVolume;
-		steeringMethod = SteeringMethod.Tilt;
+		steeringMethod = defaultSteeringMethod;
 
 		// Devices without tilt fall back to buttons, both when resetting and when loading.
 		if (steeringMethod == SteeringMethod.Tilt && !Device.CanTilt())
 			steeringMethod = SteeringMethod.Buttons;
 
-		cameraMode = CameraFollowMode.Normal;
-		speedUnits = SpeedDisplayUnits.KPH;
+		cameraMode = defaultCameraMode;
+		speedUnits = defaultSpeedUnits;
 		gyroSensitivity = defaultGyroSensitivity;
 	}
 	
-	// Loads the options from PlayerPrefs / Unity-like storage.
+	// Loads the options from PlayerPrefs.
 	public static void Load()
 	{
 		try

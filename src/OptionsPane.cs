@@ -57,38 +57,38 @@ public class OptionsPane : Pane
 
 	private void RefreshCamera()
 	{
-		string format = "Camera";
+		string label = "Camera";
 		switch (Options.CameraMode)
 		{
-		case CameraFollowMode.Normal:    format = "Normal";    break;
-		case CameraFollowMode.Immersive: format = "Immersive"; break;
+		case CameraFollowMode.Normal:    label = "Normal";    break;
+		case CameraFollowMode.Immersive: label = "Immersive"; break;
 		}
 
-		chosenCameraModeDisplay.text = format;
+		chosenCameraModeDisplay.text = label;
 	}
 
 	private void RefreshSteering()
 	{
-		string format = "Steering";
+		string label = "Steering";
 		switch (Options.SteeringMethod)
 		{
-		case SteeringMethod.Tilt:    format = "Tilt";    break;
-		case SteeringMethod.Buttons: format = "Buttons"; break;
+		case SteeringMethod.Tilt:    label = "Tilt";    break;
+		case SteeringMethod.Buttons: label = "Buttons"; break;
 		}
 
-		chosenSteeringMethodDisplay.text = format;
+		chosenSteeringMethodDisplay.text = label;
 	}
 
 	private void RefreshUnits()
 	{
-		string format = "Units";
+		string label = "Units";
 		switch (Options.SpeedUnits)
 		{
-		case SpeedDisplayUnits.KPH: format = "KMH"; break;
-		case SpeedDisplayUnits.MPH: format = "MPH"; break;
+		case SpeedDisplayUnits.KPH: label = "KMH"; break;
+		case SpeedDisplayUnits.MPH: label = "MPH"; break;
 		}
 
-		chosenSpeedUnitsDisplay.text = format;
+		chosenSpeedUnitsDisplay.text = label;
 	}
 
 	private void ChangeCameraAction()

@@ -8,7 +8,7 @@ public class PositionDisplay : MonoBehaviour
 	private Vector3 fromScale;			// Holds the max scale (the target scale).
 	private float currentTime;			// Holds how long the scaling has been running.
 	private int currentPosition = -1;	// Holds our current position.
-	private float time = 0.5f;			// Holds how long the scaling effect should last.
+	private float scaleDuration = 0.5f;	// Holds how long the scaling effect should last.
 
 	// Sets scale references.
 	public void Init(int positionCount)
@@ -49,11 +49,11 @@ public class PositionDisplay : MonoBehaviour
 	// Refreshes the scale of  the HUD item.
 	private void Update () 
 	{
-		if (currentTime < time)
+		if (currentTime < scaleDuration)
 		{
 			// Eases from 1.2x back to 1x over 0.5 seconds; dividing by baseScale.x turns the eased
 			// X value into a factor applied to all axes.
-			transform.localScale = baseScale * easeInSine(fromScale.x, baseScale.x, currentTime / time) / baseScale.x;
+			transform.localScale = baseScale * easeInSine(fromScale.x, baseScale.x, currentTime / scaleDuration) / baseScale.x;
 			currentTime += Time.deltaTime;
 		}
 		else

@@ -182,7 +182,7 @@ public class ShopPane : Pane
 	/// </summary>
 	public void OnVideoOver()
 	{
-		StoreManager.ForcePurchaseItem(StoreItemID.GoldPackFree, 3);
+		StoreManager.ForcePurchaseItem(StoreItemID.GoldPackFree, AdColonyRewardAmountDisplay.VIDEO_REWARD_AMOUNT);
 		Adunion4Unity.Instance.ShowToast("Get 3 Free VIP Cards!");
 	}
 }

@@ -32,9 +32,9 @@ public class SpeedDisplay : MonoBehaviour
 	public void Refresh()
 	{
 		currentSpeed = target.GetDisplaySpeed() * speedFactor; 
-		float fSpeed = Mathf.Lerp(lastSpeed, currentSpeed, Time.deltaTime * 2);
+		float smoothedSpeed = Mathf.Lerp(lastSpeed, currentSpeed, Time.deltaTime * 2);
 
-		lastSpeed = fSpeed;
-		display.text = ((int)fSpeed).ToString();
+		lastSpeed = smoothedSpeed;
+		display.text = ((int)smoothedSpeed).ToString();
 	}
 }

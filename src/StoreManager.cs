@@ -50,14 +50,14 @@ public class StoreManager : MonoBehaviour
         OnItemPurchased(itemID);
     }
 
-    public static void ForcePurchaseItem(StoreItemID displayId, int actualValue)
+    public static void ForcePurchaseItem(StoreItemID itemID, int actualValue)
     {
         Debug.Log("+++ ForcePurchaseItem[2]");
-        if (displayId == StoreItemID.GoldPackFree)
+        if (itemID == StoreItemID.GoldPackFree)
         {
             PlayerData.AddVip(actualValue);
             if (ItemPurchasedEvent != null)
-                ItemPurchasedEvent(displayId, actualValue);
+                ItemPurchasedEvent(itemID, actualValue);
             return;
         }
     }
